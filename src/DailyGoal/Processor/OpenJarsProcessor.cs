@@ -1,0 +1,8 @@
+namespace MelleVel.DailyGoal.Processor {
+    public class OpenJarsProcessor : BaseDailyGoalProcessor {
+        /// <summary>
+        /// Lifetime total; the goal target adds TargetValueDelta to its start value.
+        /// </summary>
+        public override double CurrentValue => this.PlayerStateManager.State.TotalJarsOpened;
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using MelleVel;
+using MelleVel.Extensions;
+using MelleVel.Localization;
+using MelleVel.SpecialOffers;
+using TMPro;
+using UnityEngine;
+using UniRx;
+using Random = UnityEngine.Random;
+
+public class SpecialOfferButtonController : MonoBehaviour
+{
+    public TextMeshProUGUI countdownLabel;
+
+    protected IDisposable OfferTimerSubscriber;
+    protected SpecialOffersManager SpecialOffersManager;
+
+    public void OnEnable()
+    {
+        // Construct must inject the manager before this runs. AddTo ends the subscription when
+        // this object is destroyed.
+        SpecialOffersManager.CurrentSpecialOffer.Subscribe(OnSpecialOfferChanged).AddTo(this);
+    }
+
+    protected void OnSpecialOfferChanged(SpecialOfferSetting OfferSetting)
+    {
+        // Drops the previous offer's countdown so only the current offer writes to the label.
+        if (OfferTimerSubscriber != null)
+        {
+            OfferTimerSubscriber.Dispose();
+        }
+        // No active offer hides the button.
+        if (OfferSetting == null)
+        {
+            gameObject.SetActiveOptimized(false);
+        }
+        else if (OfferSetting.OfferState.TimeLeft.Value > 0)
+        {
+            countdownLabel.enabled = true;
+            OfferTimerSubscriber = OfferSetting.OfferState.TimeLeft.SubscribeWithState(OfferSetting, OnSpecialOfferTimeChanged).AddTo(this);
+        }
+    }
+
+    protected void OnSpecialOfferTimeChanged(double SecondsLeft, SpecialOfferSetting OfferSetting)
+    {
+        // Called with each new TimeLeft value, so the label follows every tick.
+        countdownLabel.SetLocalText(TimeSpan.FromSeconds(SecondsLeft).ToReadableString(true));
+    }
+
+    [Zenject.Inject]
+    public void Construct(SpecialOffersManager specialOffersManager)
+    {
+        this.SpecialOffersManager = specialOffersManager;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using MelleVel.Configs;
+using MelleVel.Extensions;
+using UniRx;
+
+namespace MelleVel.SpecialOffers
+{
+    /// <summary>
+    /// Each value is pinned explicitly, so reordering members never changes its number.
+    /// </summary>
+    public enum SpecialOfferBoostType : int
+    {
+        DJProfit = 0,
+        LEDProfit = 1,
+        TimeSkip = 2,
+        GiveJar = 3
+    }
+}
