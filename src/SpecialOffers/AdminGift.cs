@@ -17,5 +17,8 @@ namespace MelleVel.SpecialOffers
         [JsonProperty("gifts")]
         public AdminGiftItem[] Gifts { get; set; }
 
+        [JsonProperty("locationID")]
+        public string LocationID { get; set; }
+
     }
 }
