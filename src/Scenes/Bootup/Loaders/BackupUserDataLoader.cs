@@ -6,22 +6,13 @@ using System.Collections.Generic;
 using MelleVel.Extensions;
 using MelleVel.Server;
 using MelleVel.State;
-using MelleVel.Offer;
-using MelleVel.Buffs;
-using MelleVel.Logs;
 using MelleVel.Scenes.Game.Elements.Doopers;
-using MelleVel.Scenes.Game.Elements.PickableBranches;
-using MelleVel.Achievement;
 using MelleVel.Server.Endpoints.Player;
 using MelleVel.Persisting;
-using MelleVel.Scenes.Game.Elements.StateComposers;
 using MelleVel.Scenes.Bootup.Loaders.Base;
 using MelleVel.Server.Endpoints.Player.Response;
 using System.IO;
-using UnityEngine.Networking;
-using MelleVel.Files;
 using MelleVel.SpecialOffers;
-using MelleVel.Scenes.Game.Scripts;
 
 namespace MelleVel.Scenes.Bootup.Loaders
 {
@@ -31,11 +22,6 @@ namespace MelleVel.Scenes.Bootup.Loaders
 	/// </summary>
 	public class BackupUserDataLoader : BaseLoader
 	{
-		/// <summary>
-		/// Set when a recovery response carries at least one gift.
-		/// </summary>
-		public static AdminGiftSetting DataLossAdminGift;
-
 		protected PlayerStateManager PlayerStateManager;
 		protected ServerManager ServerManager;
 		protected AnalyticsManager AnalyticsManager;
@@ -98,43 +84,43 @@ namespace MelleVel.Scenes.Bootup.Loaders
 		{
 			if(Response.GiftFromAdmin != null && Response.GiftFromAdmin.Gifts != null && Response.GiftFromAdmin.Gifts.Length > 0)
 			{
-				AdminGiftSetting OfferSetting = Response.GiftFromAdmin;
+				AdminGift OfferSetting = Response.GiftFromAdmin;
 				// Add throws on a repeated key, so each gift type can appear only once per
 				// response; types not listed below are not logged.
 				Dictionary<string, object> ServerData = new Dictionary<string, object>();
 				ServerData.Add("ServerResponse", Response.ResponseContent);
-				DataLossAdminGift = Response.GiftFromAdmin;
-				foreach (AdminGiftItemSetting Gift in OfferSetting.Gifts)
+				PlayerStateManager.StateMeta.CacheGift = Response.GiftFromAdmin;
+				foreach (AdminGiftItem Gift in OfferSetting.Gifts)
 				{
 					switch (Gift.Type)
 					{
 						case Scenes.Game.Popups.Gift.GiftType.Jar:
-							ServerData.Add("Jars", Gift.Value);
+							ServerData.Add("Jars", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.GoldJar:
-							ServerData.Add("GoldJar", Gift.Value);
+							ServerData.Add("GoldJar", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.Coin:
-							ServerData.Add("Coins", Gift.Value);
+							ServerData.Add("Coins", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.Gem:
-							ServerData.Add("Gems", Gift.Value);
+							ServerData.Add("Gems", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.Level:
-							ServerData.Add("Level", Gift.Value);
+							ServerData.Add("Level", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.Season:
-							ServerData.Add("Season", Gift.Value);
+							ServerData.Add("Season", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.GemProfitMultiplier:
-							ServerData.Add("GemProfitMultiplier", Gift.Value);
+							ServerData.Add("GemProfitMultiplier", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.Seed:
 							// Seed gifts are reported under the "Cash" key.
-							ServerData.Add("Cash", Gift.Value);
+							ServerData.Add("Cash", Gift.Count);
 							break;
 						case Scenes.Game.Popups.Gift.GiftType.TimeSpent:
-							ServerData.Add("TimeSpent", Gift.Value);
+							ServerData.Add("TimeSpent", Gift.Count);
 							break;
 					}
 				}

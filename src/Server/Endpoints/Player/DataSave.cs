@@ -1,7 +1,6 @@
 using MelleVel.Extensions;
 using MelleVel.Server.Endpoints.Base.Client;
 using MelleVel.Server.Endpoints.Player.Response;
-using MelleVel.Server.Endpoints.Player.Serialized;
 using MelleVel.State;
 using MelleVel.Persisting;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using MelleVel.Extensions;
 using MelleVel.Server.Endpoints.Base.Client;
 using MelleVel.Server.Endpoints.Player.Response;
-using MelleVel.Server.Endpoints.Player.Serialized;
 using MelleVel.State;
 using MelleVel.Persisting;
 using UnityEngine;
@@ -29,7 +28,7 @@ namespace MelleVel.Server.Endpoints.Player
 			// buildID is left out when no build configuration is loaded.
 			if (Build.BuildConfigurationManager.BuildConfiguration != null)
 			{
-				string buildID = Build.BuildConfigurationManager.BuildConfiguration.BuildID;
+				string buildID = Build.BuildConfigurationManager.BuildConfiguration.BuildID.ToString();
 				Data.Add("buildID", buildID);
 			}
 

@@ -24,7 +24,7 @@ namespace MelleVel.Server.Endpoints.Player
             
             if (BuildConfigurationManager.BuildConfiguration != null)
             {
-                string BuildID = BuildConfigurationManager.BuildConfiguration.BuildID;
+                string BuildID = BuildConfigurationManager.BuildConfiguration.BuildID.ToString();
                 Data.Add("buildID", BuildID);
             }
             

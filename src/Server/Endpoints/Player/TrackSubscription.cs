@@ -1,8 +1,6 @@
 using MelleVel.Extensions;
 using MelleVel.Server.Endpoints.Base.Wildcard;
-using MelleVel.Server.Endpoints.Misc.Response;
 using MelleVel.Server.Endpoints.Player.Response;
-using MelleVel.UI.Popups;
 using Newtonsoft.Json.Linq;
 using MelleVel.IAP;
 using Zenject;

@@ -1,9 +1,5 @@
-using MelleVel.Scenes.Game.State;
-
-using MelleVel.Scenes.Game.State.Savers;
 using MelleVel.Server.Endpoints.Base.Client;
 using MelleVel.Server.Endpoints.Player;
-using MelleVel.Server.Endpoints.Player.Serialized;
 using MelleVel.State;
 
 using Newtonsoft.Json;

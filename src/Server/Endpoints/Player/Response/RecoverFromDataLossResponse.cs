@@ -1,8 +1,6 @@
-using MelleVel.Scenes.Game.Logics.Tasks.Data;
 using MelleVel.State;
 
 using MelleVel.Server.Endpoints.Base.Client;
-using MelleVel.Server.Endpoints.Player.Serialized;
 using Newtonsoft.Json;
 using MelleVel.SpecialOffers;
 
@@ -14,7 +12,7 @@ namespace MelleVel.Server.Endpoints.Player.Response
     /// </summary>
     public class RecoverFromDataLossResponse : BaseClientEndpointResponse<RecoverFromDataLoss, RecoverFromDataLossResponse>
     {
-        [JsonProperty("adminGift")] public AdminGiftSetting GiftFromAdmin;
+        [JsonProperty("adminGift")] public AdminGift GiftFromAdmin;
 
         public override void Process(RecoverFromDataLoss Request)
         {

@@ -1,7 +1,5 @@
 using MelleVel.Extensions;
 using MelleVel.Server.Endpoints.Base.Wildcard;
-using MelleVel.Server.Endpoints.Misc.Response;
-using MelleVel.UI.Popups;
 using Newtonsoft.Json.Linq;
 using Zenject;
 

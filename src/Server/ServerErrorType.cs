@@ -1,0 +1,9 @@
+namespace MelleVel.Server
+{
+	public enum ServerErrorType
+	{
+		NotReachable,
+		ServerHandled,
+		ServerCrashed,
+	}
+}

@@ -1,0 +1,10 @@
+namespace MelleVel.State
+{
+	/// <summary>
+	/// What unlocked a business.
+	/// </summary>
+	public enum UnlockedBusinessFrom
+	{
+		NewsletterSubscription,
+	}
+}
