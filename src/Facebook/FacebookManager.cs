@@ -1,5 +1,4 @@
 using UnityEngine;
-using C2;
 using MelleVel.State;
 using Facebook.Unity;
 

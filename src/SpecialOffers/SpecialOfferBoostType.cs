@@ -1,6 +1,4 @@
 using UnityEngine;
-using MelleVel.Configs;
-using MelleVel.Extensions;
 using UniRx;
 
 namespace MelleVel.SpecialOffers

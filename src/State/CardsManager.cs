@@ -1,5 +1,3 @@
-using C2;
-using C2.Stats;
 using MelleVel;
 using Newtonsoft.Json;
 using UnityEngine;

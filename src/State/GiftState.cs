@@ -2,7 +2,6 @@ using System;
 using Newtonsoft.Json;
 using System.Linq;
 using System.Collections.Generic;
-using C2;
 
 namespace MelleVel.State
 {

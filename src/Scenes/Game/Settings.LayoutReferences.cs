@@ -1,8 +1,4 @@
-using MelleVel.Hud;
-using MelleVel.Scenes.Game.Boosts;
 using MelleVel.Sound;
-using MelleVel.TutorialSteps;
-using MelleVel.Utils;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using MelleVel.Tools;
 using UnityEngine;
 using Zenject;
 using MelleVel.Location;
