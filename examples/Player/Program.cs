@@ -23,12 +23,8 @@ namespace MelleVel.Player
 					Application.persistentDataPath = args[i + 1];
 				}
 			}
-			// The game's start, once it exists (an empty scene until then).
-			var start = Type.GetType("MelleVel.Scenes.Bootup.BootupScene, Game");
-			if (start != null)
-			{
-				new GameObject("Bootup").AddComponent(start);
-			}
+			// The game's start.
+			new GameObject("Bootup").AddComponent<MelleVel.Scenes.Bootup.BootupScene>();
 			var lines = new BlockingCollection<string>();
 			new Thread(() =>
 			{

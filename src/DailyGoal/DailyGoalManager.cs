@@ -69,6 +69,21 @@ namespace MelleVel.DailyGoal {
             }
         }
 
+        /// <summary>
+        /// Once the game has started, empty slots count their cooldown down with game time.
+        /// </summary>
+        public void Update() {
+            if ( Processors == null ) {
+                return;
+            }
+
+            foreach ( DailyGoalSlotState slot in PlayerStateManager.State.DailyGoalSlots ) {
+                if ( !slot.IsAssigned ) {
+                    slot.TimePassed += Time.deltaTime;
+                }
+            }
+        }
+
         public int PendingClaimCount {
             get {
                 int ret = 0;

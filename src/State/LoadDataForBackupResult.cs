@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using MelleVel.Extensions;
-using MelleVel.Scenes.Game.State.Savers;
 using MelleVel.Persisting;
-using MelleVel.Scenes.Game.State;
 using UnityEngine;
-using MelleVel.Files;
 
 namespace MelleVel.State
 {

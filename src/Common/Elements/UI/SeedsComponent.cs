@@ -4,10 +4,8 @@ using UniRx;
 using MelleVel.Common.Base;
 using MelleVel.State;
 using Zenject;
-using MelleVel.Anims;
 using MelleVel.Settings;
 using MelleVel.GameTime;
-using MelleVel.DataTypes.Abstracts;
 using MelleVel.DataTypes;
 using MelleVel.Localization;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using MelleVel.Base;
 using MelleVel.DataTypes;
-using MelleVel.DataTypes.Abstracts;
 using MelleVel.Extensions;
 using MelleVel.Sound;
 using MelleVel.State;
@@ -11,7 +10,6 @@ using Sirenix.OdinInspector;
 using TMPro;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Events;
 
 using UnityEngine.UI;
 namespace MelleVel.Scenes.Game.Popups.DailyGoal

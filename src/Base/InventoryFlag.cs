@@ -1,0 +1,12 @@
+namespace MelleVel.Base
+{
+	/// <summary>
+	/// Which inventory counters stay visible while a popup is open.
+	/// </summary>
+	public enum InventoryFlag
+	{
+		None,
+		Basic,
+		All
+	}
+}
