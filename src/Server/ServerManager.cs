@@ -22,7 +22,7 @@ namespace MelleVel.Server
 		/// <summary>
 		/// The server the requests go to: ServerConfiguration's URL unless set.
 		/// </summary>
-		public string ServerUrl;
+		public static string ServerUrl;
 
 		protected DiContainer Container;
 

@@ -5,7 +5,9 @@ using MelleVel.Common.Elements.UI;
 using MelleVel.DailyGoal;
 using MelleVel.Facebook;
 using MelleVel.GameTime;
+using MelleVel.GoalTournament;
 using MelleVel.Localization;
+using MelleVel.Persisting;
 using MelleVel.Persisting.Base;
 using MelleVel.Scenes.Bootup.Loaders;
 using MelleVel.Scenes.Bootup.Loaders.Base;
@@ -13,6 +15,7 @@ using MelleVel.Scenes.Game;
 using MelleVel.Scenes.Game.Popups;
 using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
+using MelleVel.Server;
 using MelleVel.Settings;
 using MelleVel.State;
 using TMPro;
@@ -58,6 +61,12 @@ namespace MelleVel.Scenes.Bootup
 			Bind(new PlayerStateManager());
 
 			AddSubManager<DailyGoalManager>();
+
+			// issue 6: server
+			Bind(Managers.AddComponent<ServerManager>());
+			Bind(new GoalTournamentManager());
+			Bind(new GameCenterManager());
+			Bind(new FirebaseManager());
 
 			foreach (object service in Services.Concat(SubManagers))
 			{

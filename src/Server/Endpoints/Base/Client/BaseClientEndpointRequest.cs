@@ -23,14 +23,11 @@ namespace MelleVel.Server.Endpoints.Base.Client
 			}
 		}
 
-		/// <summary>
-		/// The device's time in Unix seconds.
-		/// </summary>
 		protected long Timestamp
 		{
 			get
 			{
-				return TimeManager.DeviceDateTime.Unix();
+				return TimeManager.Time;
 			}
 		}
 
