@@ -2,19 +2,13 @@ using Zenject;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 using MelleVel.Persisting;
-using MelleVel.Events;
-using MelleVel.Scenes.Game.State;
-using MelleVel.Buffs;
-using MelleVel.Rewards;
-using MelleVel.Offer;
 using MelleVel.Base;
 using MelleVel.Localization;
 using MelleVel.Facebook;
 using MelleVel.Sound;
-using MelleVel.Friends;
+using MelleVel.State;
 
 namespace MelleVel.Scenes.Game.Popups.Gift
 {
@@ -64,12 +58,12 @@ namespace MelleVel.Scenes.Game.Popups.Gift
         {
             this.Friend = Friend;
 
-            DownloadManager.LoadAvatar(Friend.FacebookID, ProfileImage);
-            if (string.IsNullOrEmpty(Friend.FacebookName) == false)
+            DownloadManager.LoadAvatar(Friend.ID, ProfileImage);
+            if (string.IsNullOrEmpty(Friend.Name) == false)
             {
-                Name.SetLocalText(Friend.FacebookName);
+                Name.SetLocalText(Friend.Name);
             }
-            else if (string.IsNullOrEmpty(Friend.FacebookID) == false)
+            else if (string.IsNullOrEmpty(Friend.ID) == false)
             {
             }
             else

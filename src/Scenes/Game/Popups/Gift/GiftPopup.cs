@@ -7,17 +7,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using MelleVel.Facebook;
+using MelleVel.Facebook.Elements;
 using MelleVel.Persisting;
 using MelleVel.Localization;
-using MelleVel.Friends;
 using MelleVel.Base;
 using MelleVel.Settings;
-using MelleVel.Scenes.Game.State;
 using MelleVel.State;
 using MelleVel.Scenes.Game.Menu.Buttons;
 using MelleVel.Scenes.Game.Menu.Elements;
 using MelleVel.Achievement;
-using MelleVel.Dialog;
 using UniRx;
 
 namespace MelleVel.Scenes.Game.Popups.Gift
@@ -75,6 +73,7 @@ namespace MelleVel.Scenes.Game.Popups.Gift
             // Each opening shows the Inbox loader, switches to Inbox and hides the received-gift
             // overlay.
             LoadInbox();
+            LoadFriends();
             OnSwitchToInbox();
             GiftReceivedPopupSettings.Container.SetActive(false);
 
@@ -99,6 +98,63 @@ namespace MelleVel.Scenes.Game.Popups.Gift
 			Inbox.ContainerContent.gameObject.SetActive(false);
 			Inbox.ContainerNoContent.gameObject.SetActive(false);
             Inbox.Loader.gameObject.SetActive(true);
+            FacebookManager.LoadInbox(OnInboxLoaded, () => OnInboxLoaded(new InboxItemCollection()));
+        }
+
+        protected void OnInboxLoaded(InboxItemCollection response)
+        {
+            Inbox.Loader.gameObject.SetActive(false);
+            ClearList(Inbox);
+            foreach (InboxItem item in response.Data ?? new InboxItem[0])
+            {
+                CreateReceiveItem(item.ID, item.From ?? new Friend());
+            }
+            RefreshLayout(Inbox);
+        }
+
+        /// <summary>
+        /// Brings the Facebook friends into the saved ones, then lists the active ones (the saved
+        /// ones alone when Facebook fails).
+        /// </summary>
+        protected void LoadFriends()
+        {
+            FacebookManager.SyncFriends(PlayerStateManager.State.Friends, OnFriendsLoaded, OnFriendsLoaded);
+        }
+
+        protected void OnFriendsLoaded()
+        {
+            ClearList(Send);
+            foreach (Friend friend in PlayerStateManager.State.Friends.GetActiveFriends())
+            {
+                CreateSendItem(friend);
+            }
+            RefreshLayout(Send);
+        }
+
+        /// <summary>
+        /// One gift request to all the recipients; once Facebook has sent it, each recipient's
+        /// wait starts and every gift counts as sent.
+        /// </summary>
+        public void SendGifts(params string[] recipients)
+        {
+            FacebookManager.SendAppRequest("A gift for you!", recipients.ToList(), "gift", response =>
+            {
+                PlayerStateManager.State.Friends.SendGiftToFriends(recipients);
+                PlayerStateManager.State.TotalGiftsSent += recipients.Length;
+            }, null);
+        }
+
+        /// <summary>
+        /// Time until the friend can get another gift: the send wait setting after the last gift,
+        /// zero or less when a gift can be sent.
+        /// </summary>
+        public TimeSpan SendTimeLeft(Friend friend)
+        {
+            if (friend.LastGiftSent == null)
+            {
+                return TimeSpan.Zero;
+            }
+            return friend.LastGiftSent.Value.AddSeconds(GameSettingsManager.Setting.Defaults.GiftSendWait) - DateTime.UtcNow;
         }
 
         /// <summary>
@@ -129,14 +185,15 @@ namespace MelleVel.Scenes.Game.Popups.Gift
             // sent to now; Cast requires each remaining row to be a SendGiftItem.
             List<SendGiftItem> sendGiftItems = items
 				.Where(x => x.State && x.Friend.StatusDeleted == false)
-				.Where(x => x != null && x.Friend != null && string.IsNullOrEmpty(x.Friend.FacebookID) == false)
+				.Where(x => x != null && x.Friend != null && string.IsNullOrEmpty(x.Friend.ID) == false)
 				.Cast<SendGiftItem>().Where(x => x.CanSendTo)
 				.ToList();
 
-            List<string> recipients = sendGiftItems.Select(x => x.Friend.FacebookID).ToList();
+            List<string> recipients = sendGiftItems.Select(x => x.Friend.ID).ToList();
 
 			if(sendGiftItems.Count > 0)
 			{
+                SendGifts(recipients.ToArray());
             }
 		}
 

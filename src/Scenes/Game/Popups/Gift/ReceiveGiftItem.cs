@@ -4,8 +4,7 @@ using UnityEngine.UI;
 
 using MelleVel.Base;
 using MelleVel.Localization;
-using MelleVel.Scenes.Game.State;
-using MelleVel.Friends;
+using MelleVel.State;
 using MelleVel.Persisting;
 using MelleVel.Sound;
 using Zenject;

@@ -6,8 +6,7 @@ using UnityEngine.UI;
 
 using MelleVel.Base;
 using MelleVel.Localization;
-using MelleVel.Scenes.Game.State;
-using MelleVel.Friends;
+using MelleVel.State;
 using MelleVel.Persisting;
 using MelleVel.Sound;
 using Zenject;
@@ -32,7 +31,10 @@ namespace MelleVel.Scenes.Game.Popups.Gift
 
 		public override void Trigger_Clicked()
         {
-
+            if (CanSendTo)
+            {
+                ParentPopup.SendGifts(Friend.ID);
+            }
         }
 
         /// <summary>
@@ -91,6 +93,15 @@ namespace MelleVel.Scenes.Game.Popups.Gift
         {
             while(true)
             {
+                TimeSpan timeLeft = ParentPopup.SendTimeLeft(Friend);
+                if (timeLeft > TimeSpan.Zero)
+                {
+                    HideSendButton(timeLeft);
+                }
+                else
+                {
+                    ShowSendButton();
+                }
                 yield return new WaitForSeconds(1f);
             }
         }
