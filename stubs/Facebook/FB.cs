@@ -34,13 +34,6 @@ namespace Facebook.Unity
 		Sprite Picture { get; }
 	}
 
-	public interface IAppRequestResult : IResult
-	{
-		string RequestID { get; }
-
-		IEnumerable<string> To { get; }
-	}
-
 	public class AccessToken
 	{
 		public string UserId { get; private set; }
