@@ -1,5 +1,5 @@
 // The Player: does Unity's part for the game and no more. It starts the game's own start class, runs
-// frames in real time and reads commands from stdin (see README): click, wait, screen, quit.
+// frames in real time and reads commands from stdin (see README): click, wait, screen, network, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -79,6 +79,9 @@ namespace MelleVel.Player
 					break;
 				case "click":
 					Click(words);
+					break;
+				case "network":
+					Application.internetReachability = words.Length > 1 && words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 					break;
 				default:
 					Console.WriteLine("unknown command: " + words[0]);

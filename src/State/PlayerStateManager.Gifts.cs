@@ -9,6 +9,15 @@ namespace MelleVel.State
 		protected readonly BoolReactiveProperty InternetReachable = new BoolReactiveProperty(true);
 
 		/// <summary>
+		/// The grow location the player is in; the home location (the player's own state) is the
+		/// only one kept.
+		/// </summary>
+		public GrowLocationState CurrentLocationState
+		{
+			get { return State; }
+		}
+
+		/// <summary>
 		/// Whether the device can reach the internet; tells its subscribers each change.
 		/// </summary>
 		public IObservable<bool> IsConnectedToInternetReactive

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -76,7 +77,7 @@ namespace Facebook.Unity
 
 		static void Save(JsonObject file)
 		{
-			File.WriteAllText(FilePath, file.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+			File.WriteAllText(FilePath, file.ToJsonString(new JsonSerializerOptions { WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 
 		static Result Check(JsonObject file)

@@ -1,11 +1,13 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using MelleVel.Achievement;
 using MelleVel.Common.Elements.UI;
 using MelleVel.DailyGoal;
 using MelleVel.Facebook;
 using MelleVel.GameTime;
 using MelleVel.Localization;
+using MelleVel.Persisting;
 using MelleVel.Persisting.Base;
 using MelleVel.Scenes.Bootup.Loaders;
 using MelleVel.Scenes.Bootup.Loaders.Base;
@@ -13,6 +15,8 @@ using MelleVel.Scenes.Game;
 using MelleVel.Scenes.Game.Popups;
 using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
+using MelleVel.Scenes.Game.Popups.Gift;
+using MelleVel.Scenes.Game.Popups.MustBeOnline;
 using MelleVel.Settings;
 using MelleVel.State;
 using TMPro;
@@ -59,6 +63,11 @@ namespace MelleVel.Scenes.Bootup
 
 			AddSubManager<DailyGoalManager>();
 
+			// issue 7: gifts
+			Bind(new AchievementManager());
+			Bind(new DownloadManager());
+			AddSubManager<InternetReachabilityManager>();
+
 			foreach (object service in Services.Concat(SubManagers))
 			{
 				Container.Inject(service);
@@ -84,6 +93,10 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.DailyGoalPopup = AddPopup<DailyGoalPopup>();
 			PopupManager.DailyGoalPopup.DailyGoalCardPreset = AddDailyGoalCardPreset();
 			PopupManager.CrateOpenPopup = AddPopup<CrateOpenPopup>();
+
+			// issue 7: gifts
+			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());
+			PopupManager.MustBeOnlinePopup = AddPopup<MustBeOnlinePopup>();
 
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();

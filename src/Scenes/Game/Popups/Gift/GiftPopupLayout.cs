@@ -27,17 +27,24 @@ namespace MelleVel.Scenes.Game.Popups.Gift
 			Tab tab = CreateChild(popup.transform, name + "Tab").AddComponent<Tab>();
 			popup.Tabs.Add(tab);
 			Transform page = tab.Content.transform;
-			GameObject content = CreateChild(page, "Content");
+			GameObject content = CreateChild(page, "ContainerContent");
 			GameObject preset = CreateChild(page, name + "Item");
 			preset.SetActive(false);
 			preset.AddComponent<RectTransform>().sizeDelta = new Vector2(0, RowHeight);
-			preset.AddComponent<T>();
+			// A send row's buttons belong to its primary content, which a delete hides.
+			if (preset.AddComponent<T>() is SendGiftItem send)
+			{
+				foreach (Component part in new Component[] { send.SendButton, send.SendButtonDisabled, send.SendButtonDisabledTimeLeft })
+				{
+					part.transform.SetParent(send.PrimaryContent.transform, false);
+				}
+			}
 			ListElements list = new ListElements
 			{
 				Preset = preset,
 				Loader = CreateChild(page, "Loader"),
 				ContainerContent = content,
-				ContainerNoContent = CreateChild(page, "NoContent"),
+				ContainerNoContent = CreateChild(page, "ContainerNoContent"),
 				List = CreateChild(content.transform, "List").AddComponent<RectTransform>(),
 				ItemsCollection = new List<GiftItem>()
 			};
