@@ -17,7 +17,7 @@ namespace MelleVel.Tests
 	/// </summary>
 	public static class GameStart
 	{
-		public static string Run(string stateJson = null, float seconds = 0.2f)
+		public static string Run(string stateJson = null, float seconds = 0.2f, string metaJson = null)
 		{
 			Engine.Reset();
 			string dir = Path.Combine(Path.GetTempPath(), "melle-test-" + Guid.NewGuid().ToString("N"));
@@ -27,7 +27,13 @@ namespace MelleVel.Tests
 			{
 				File.WriteAllText(Path.Combine(dir, PlayerStateIOManager.StateFileName), stateJson);
 			}
+			if (metaJson != null)
+			{
+				File.WriteAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName), metaJson);
+			}
 			new GameObject("Bootup").AddComponent<BootupScene>();
+			// The bootup's backup waits for the server's answer, which comes in real time.
+			Loopback.RunUntil(() => Engine.AllObjects.Any(o => o.GetComponent<GameScene>() != null));
 			Engine.Run(seconds);
 			return dir;
 		}

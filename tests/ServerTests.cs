@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using MelleVel.Server;
@@ -27,6 +28,17 @@ namespace MelleVel.Tests
 		public readonly ConcurrentQueue<(string Path, JObject Body)> Received = new ConcurrentQueue<(string, JObject)>();
 		public readonly ConcurrentDictionary<string, (int, string)> Replies = new ConcurrentDictionary<string, (int, string)>();
 		public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
+
+		/// <summary>
+		/// Where the game's requests go in tests that start no server of their own.
+		/// </summary>
+		public static readonly Loopback Shared = new Loopback();
+
+		[ModuleInitializer]
+		internal static void PointTheGameAtTheSharedLoopback()
+		{
+			ServerManager.ServerUrl = Shared.Url;
+		}
 
 		public Loopback()
 		{
@@ -69,6 +81,7 @@ namespace MelleVel.Tests
 		public void Dispose()
 		{
 			Listener.Close();
+			ServerManager.ServerUrl = Shared.Url;
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using MelleVel.Achievement;
 using MelleVel.Common.Elements.UI;
 using MelleVel.DailyGoal;
 using MelleVel.Facebook;
@@ -15,6 +16,8 @@ using MelleVel.Scenes.Game;
 using MelleVel.Scenes.Game.Popups;
 using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
+using MelleVel.Scenes.Game.Popups.Gift;
+using MelleVel.Scenes.Game.Popups.MustBeOnline;
 using MelleVel.Server;
 using MelleVel.Settings;
 using MelleVel.State;
@@ -68,12 +71,18 @@ namespace MelleVel.Scenes.Bootup
 			Bind(new GameCenterManager());
 			Bind(new FirebaseManager());
 
+			// issue 7: gifts
+			Bind(new AchievementManager());
+			Bind(new DownloadManager());
+			AddSubManager<InternetReachabilityManager>();
+
 			foreach (object service in Services.Concat(SubManagers))
 			{
 				Container.Inject(service);
 			}
 
 			AddLoader<PlayerStateLoader>();
+			AddLoader<BackupUserDataLoader>(); // issue 6
 		}
 
 		public void Start()
@@ -93,6 +102,10 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.DailyGoalPopup = AddPopup<DailyGoalPopup>();
 			PopupManager.DailyGoalPopup.DailyGoalCardPreset = AddDailyGoalCardPreset();
 			PopupManager.CrateOpenPopup = AddPopup<CrateOpenPopup>();
+
+			// issue 7: gifts
+			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());
+			PopupManager.MustBeOnlinePopup = AddPopup<MustBeOnlinePopup>();
 
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();
