@@ -7,6 +7,8 @@ using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
+using MelleVel.IAP;
+using MelleVel.Persisting;
 using MelleVel.Server;
 using MelleVel.Server.Endpoints.Base;
 using MelleVel.Server.Endpoints.Player;
@@ -115,15 +117,14 @@ namespace MelleVel.Tests
 	/// </summary>
 	public class ServerCallTests : IDisposable
 	{
-		private readonly Loopback Server = new Loopback();
+		private readonly Loopback Server;
 		private readonly ServerManager Manager;
-		private readonly PlayerStateManager Players;
 
 		public ServerCallTests()
 		{
 			GameStart.Run("{ \"playerID\": \"p1\", \"season\": 6, \"saveID\": 4, \"goalTournamentState\": { \"joinedTime\": 100, \"joinedLeaderboardId\": \"goals-2\" } }");
 			Manager = GameStart.Get<ServerManager>();
-			Players = GameStart.Get<PlayerStateManager>();
+			Server = new Loopback();
 		}
 
 		public void Dispose()
@@ -146,6 +147,54 @@ namespace MelleVel.Tests
 			Assert.Equal("p1", (string)Sent("players/session/resume")["playerID"]);
 			Assert.Equal(1700000000, call.Response.ServerTime);
 			Assert.Equal("{\"serverTime\": 1700000000}", call.Response.ResponseContent);
+		}
+
+		[Fact]
+		public void SessionStartSendsBuildSessionAndDevice()
+		{
+			Server.Replies["players/session/start"] = (200, "{\"playerID\": \"p1\", \"sessionCount\": 3, \"serverTime\": 5}");
+			var response = Loopback.Call(Manager.Create<SessionStart, SessionStartResponse>()).Response;
+			JObject sent = Sent("players/session/start");
+			Assert.Equal(("1", "1.0.0", "p1", AnalyticsManager.DeviceID), ((string)sent["buildID"], (string)sent["version"], (string)sent["playerID"], (string)sent["deviceID"]));
+			Assert.Equal(GameStart.Get<PlayerStateManager>().StateMeta.SessionID, (string)sent["sessionID"]);
+			Assert.True(Math.Abs((long)sent["timestamp"] - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) < 5);
+			Assert.Equal((3, 5), (response.SessionCount, response.ServerTime));
+		}
+
+		[Fact]
+		public void StateSaveSendsTheActionAndStateAndReadsConflicts()
+		{
+			Server.Replies["players/state/save"] = (200, "{\"result\": \"conflict\", \"conflictingStates\": [{\"hash\": \"h2\", \"saveID\": 9}]}");
+			var conflict = new StateSaveResponseElements.ConflictingState { Hash = "h1" };
+			var response = Loopback.Call(Manager.Create<StateSave, StateSaveResponse>().SetAction(StateSaveAction.ForceLoad(conflict)).SetGameData("{}")).Response;
+			JObject sent = Sent("players/state/save");
+			Assert.Equal(("load", "h1", "{}", "p1", 4L), ((string)sent["action"], (string)sent["actionData"], (string)sent["gameData"], (string)sent["playerID"], (long)sent["saveID"]));
+			Assert.Null(sent["facebookID"]);
+			Assert.Equal(("conflict", "h2", 9L), (response.Result, response.ConflictingStates[0].Hash, response.ConflictingStates[0].SaveID));
+		}
+
+		[Fact]
+		public void TournamentJoinSendsTheActiveEventAndTier()
+		{
+			Server.Replies["players/tournament/join"] = (200, "{\"eventID\": \"goals\", \"leaderboardID\": \"goals-2\"}");
+			var response = Loopback.Call(Manager.Create<TournamentJoin, TournamentJoinResponse>()).Response;
+			JObject sent = Sent("players/tournament/join");
+			Assert.Equal(("p1", "goals", 2, 1), ((string)sent["playerID"], (string)sent["eventID"], (int)sent["tierID"], (int)sent["buildID"]));
+			Assert.Equal("goals-2", response.LeaderboardID);
+		}
+
+		private class Receipt : IReceiptValidationResponse
+		{
+			public string ProductID = "sub.monthly";
+		}
+
+		[Fact]
+		public void TrackSubscriptionSendsTheReceipt()
+		{
+			var call = Loopback.Call(Manager.Create<TrackSubscription, TrackSubscriptionResponse>().SetReceipt(new Receipt()));
+			JObject sent = Sent("players/subscription/track");
+			Assert.Equal(("sub.monthly", "p1", AnalyticsManager.DeviceID), ((string)sent["receipt"]["ProductID"], (string)sent["playerID"], (string)sent["idfa"]));
+			Assert.Equal("{}", call.Response.ResponseContent);
 		}
 
 		[Fact]
@@ -181,6 +230,69 @@ namespace MelleVel.Tests
 			ServerManager.ServerUrl = "http://127.0.0.1:" + Loopback.FreePort() + "/";
 			error = Loopback.Call(Manager.Create<SessionResume, SessionResumeResponse>()).Error;
 			Assert.Equal(ServerErrorType.NotReachable, error.ErrorType);
+		}
+	}
+}
+
+namespace MelleVel.Tests
+{
+	/// <summary>
+	/// J2: the bootup backs the save up, or recovers a lost one as the admin gift.
+	/// </summary>
+	public class BackupTests : IDisposable
+	{
+		private readonly Loopback Server = new Loopback();
+		private readonly StringWriter Output = new StringWriter();
+		private readonly TextWriter Console = System.Console.Out;
+
+		public BackupTests()
+		{
+			System.Console.SetOut(Output);
+		}
+
+		public void Dispose()
+		{
+			System.Console.SetOut(Console);
+			Server.Dispose();
+		}
+
+		[Fact]
+		public void ReturningPlayersSaveReachesTheServerAsBackup()
+		{
+			Server.Replies["players/data/saveData"] = (200, "{\"filePath\": \"players/p1/Backup.json\"}");
+			string dir = GameStart.Run("{ \"playerID\": \"p1\", \"cash\": 70 }");
+			Assert.True(Server.Received.TryDequeue(out var sent));
+			Assert.Equal(("players/data/saveData", "Backup", "p1"), (sent.Path, (string)sent.Body["fileName"], (string)sent.Body["playerID"]));
+			Assert.Contains("\"cash\": 70", (string)sent.Body["gameData"]);
+			Assert.Contains("\"isDataBackup\": true", File.ReadAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName)));
+			Assert.Contains("Analytics Backup", Output.ToString());
+		}
+
+		[Fact]
+		public void LostSaveIsRecoveredAsTheAdminGift()
+		{
+			Server.Replies["players/data/recoverFromDataLoss"] = (200, "{\"adminGift\": {\"title\": \"Sorry\", \"locationID\": \"Home\", \"gifts\": [{\"type\": \"Coin\", \"count\": \"500\"}]}}");
+			GameStart.Run(metaJson: "{ \"cachedPlayerID\": \"p1\" }");
+			Assert.True(Server.Received.TryDequeue(out var sent));
+			Assert.Equal(("players/data/recoverFromDataLoss", "p1"), (sent.Path, (string)sent.Body["playerID"]));
+			Assert.Equal("Home", GameStart.Get<PlayerStateManager>().StateMeta.CacheGift.LocationID);
+			Assert.Contains("Analytics Data Loss Recover Success", Output.ToString());
+		}
+
+		[Fact]
+		public void BootupCompletesWithTheServerDown()
+		{
+			ServerManager.ServerUrl = "http://127.0.0.1:" + Loopback.FreePort() + "/";
+			GameStart.Run(metaJson: "{ \"cachedPlayerID\": \"p1\" }");
+			Assert.Contains("Analytics Data Loss Recover Fail", Output.ToString());
+			Assert.NotNull(GameStart.Find<MelleVel.Scenes.Game.GameScene>());
+		}
+
+		[Fact]
+		public void NewInstallAsksNothing()
+		{
+			GameStart.Run();
+			Assert.Empty(Server.Received);
 		}
 	}
 }
