@@ -65,17 +65,19 @@ namespace MelleVel.Tests
 		[Fact]
 		public void ForcingLiftsThePriorityBy1000()
 		{
-			TestPopup top = Add("top", 500), forced = Add("forced", 1), waiting = Add("waiting", 600);
+			TestPopup top = Add("top", 500), forced = Add("forced", 1), waiting = Add("waiting", 0);
 			var trigger = Delayed(forced, true);
 			Assert.Equal(1001, trigger.Priority);
 			top.Show(Delayed(top));
 			forced.Show(trigger);
 			Assert.Same(forced, Manager.TopPopup);
 			Assert.True(top.IsActiveInHierarchy);
-			waiting.Show(Delayed(waiting));
+			waiting.Show(new PopupTrigger { Priority = 600, DelayedExecution = true });
 			Assert.Contains(waiting, Manager.WaitingPopups);
 			forced.Show(false);
 			Assert.Single(Manager.WaitingPopups);
+			forced.ManualHide();
+			Assert.Same(waiting, Manager.TopPopup);
 		}
 
 		[Fact]
