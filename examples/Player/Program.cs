@@ -49,11 +49,13 @@ namespace MelleVel.Player
 						var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 						if (words.Length > 0 && !Execute(words, now, ref waitUntil))
 						{
+							Engine.Quit();
 							return 0;
 						}
 					}
 					else if (lines.IsCompleted)
 					{
+						Engine.Quit();
 						return 0;
 					}
 				}
@@ -94,7 +96,8 @@ namespace MelleVel.Player
 				return;
 			}
 			var text = t.GetComponent<TextMeshProUGUI>();
-			Console.WriteLine(indent + t.name + (text != null && text.enabled ? " \"" + text.text + "\"" : ""));
+			var image = t.GetComponent<UnityEngine.UI.Image>();
+			Console.WriteLine(indent + t.name + (text != null && text.enabled ? " \"" + text.text + "\"" : "") + (image != null && !image.enabled ? " (image off)" : ""));
 			foreach (Transform child in t)
 			{
 				Print(child, indent + "  ");

@@ -63,6 +63,15 @@ namespace UnityEngine
 			objects.RemoveAll(o => o.isDestroyed);
 		}
 
+		/// <summary>The application quits: OnApplicationQuit on every live behaviour, as Unity sends it.</summary>
+		public static void Quit()
+		{
+			foreach (var mb in Behaviours())
+			{
+				Call(mb, "OnApplicationQuit");
+			}
+		}
+
 		/// <summary>Ticks over the given game time in steps, without sleeping.</summary>
 		public static void Run(float seconds, float step = 1 / 30f)
 		{
