@@ -1,0 +1,9 @@
+using MelleVel.Scenes.Game.Menu;
+
+namespace MelleVel.Scenes.Game
+{
+	public partial class ControllerSettings
+	{
+		public MenuManager MenuManager;
+	}
+}
