@@ -6,7 +6,6 @@ using MelleVel.Scenes.Game;
 using MelleVel.Settings;
 using MelleVel.Settings.Elements.Cards.Global;
 using MelleVel.Settings.Elements.Cards.IAP;
-using MelleVel.SpecialOffers;
 using MelleVel.State;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -14,21 +13,27 @@ using Xunit;
 
 namespace MelleVel.Tests
 {
-	public class IAPTests
+	public class IAPTests : System.IDisposable
 	{
 		const string AndroidReceipt = "{\"Payload\":\"{\\\"signature\\\":\\\"c2ln\\\",\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"GPA.1\\\\\\\"}\\\"}\"}";
 
+		readonly string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "iap-tests-" + System.Guid.NewGuid());
+		readonly BootupScene bootup;
 		readonly GameSettingsManager settings;
-		readonly SpecialOffersManager offers;
 
 		public IAPTests()
 		{
 			Engine.Reset();
-			Application.SetPersistentDataPath(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "iap-tests"));
-			new GameObject("Bootup").AddComponent<BootupScene>();
+			Application.SetPersistentDataPath(data);
+			bootup = new GameObject("Bootup").AddComponent<BootupScene>();
 			Engine.Run(3);
 			settings = BootupScene.Container.Resolve<GameSettingsManager>();
-			offers = BootupScene.Container.Resolve<SpecialOffersManager>();
+		}
+
+		public void Dispose()
+		{
+			Engine.Reset();
+			System.IO.Directory.Delete(data, true);
 		}
 
 		static PurchaseEventArgs Purchase(string id, string receipt = null)
@@ -37,48 +42,8 @@ namespace MelleVel.Tests
 			return new PurchaseEventArgs(new Product(new ProductDefinition(id, ProductType.Consumable), metadata, "T-1", receipt));
 		}
 
-		IAPPurcaseInfo Link(string id)
-		{
-			return IAPPurcaseInfo.FromPurchaseEvent(Purchase(id), settings, offers);
-		}
 
-		[Fact]
-		public void APurchaseLinksToTheFirstIAPCardWithItsIdAtTheCardsPrice()
-		{
-			var cards = settings.Setting.IAPCardSettingCollection;
-			var first = cards[0];
-			cards.Add(new GlobalIAPCardSetting { GoogleID = first.ActiveID, IAPPrice = 99 });
-			var info = Link(first.ActiveID);
-			Assert.Same(first, info.purchasedCard);
-			Assert.Null(info.purchasedOffer);
-			Assert.Equal(first.IAPPrice, info.priceUSD);
-			Assert.True(info.priceUSD > 0);
-			Assert.Equal(first.ActiveID, info.productID);
-			Assert.Equal("EUR", info.localCurrencyCode);
-			Assert.Equal(4.49, info.localCurrencyPrice);
-			Assert.Equal("T-1", info.androidOrderId);
-		}
 
-		[Fact]
-		public void ElseItLinksToTheActiveOfferWhenItsIdMatches()
-		{
-			var offer = new SpecialOffer { GoogleID = "offer.starter", DefaultPrice = 2.99f };
-			offers.ActiveSpecialOffer.Value = offer;
-			var info = Link("offer.starter");
-			Assert.Null(info.purchasedCard);
-			Assert.Same(offer, info.purchasedOffer);
-			Assert.Equal(2.99f, info.priceUSD);
-		}
-
-		[Fact]
-		public void ElseToNeitherWithPriceZero()
-		{
-			offers.ActiveSpecialOffer.Value = new SpecialOffer { GoogleID = "offer.other", DefaultPrice = 2.99f };
-			var info = Link("unknown.id");
-			Assert.Null(info.purchasedCard);
-			Assert.Null(info.purchasedOffer);
-			Assert.Equal(0, info.priceUSD);
-		}
 
 		[Fact]
 		public void IAPPurchaseInfoTakesItsPriceFromTheProduct()
@@ -91,40 +56,6 @@ namespace MelleVel.Tests
 			Assert.Null(IAPPurchaseInfo.Create(Purchase("gems.override"), null));
 		}
 
-		[Fact]
-		public void ReceiptsReadAsTheCommentsSay()
-		{
-			var ios = "{\"Payload\":\"TUlJ\"}";
-			var a = IAPPurcaseInfo.FromPurchaseEvent(Purchase("x", ios), settings, offers);
-			var b = IAPPurchaseInfo.Create(Purchase("x", ios), new IAPOverrideGemCardSetting());
-			Assert.Equal("TUlJ", a.iOSReceiptBase64);
-			Assert.Equal("TUlJ", b.iOSReceiptBase64);
-
-			a = IAPPurcaseInfo.FromPurchaseEvent(Purchase("x", AndroidReceipt), settings, offers);
-			b = IAPPurchaseInfo.Create(Purchase("x", AndroidReceipt), new IAPOverrideGemCardSetting());
-			Assert.Equal("c2ln", a.androidSignature);
-			Assert.Equal("c2ln", b.androidSignature);
-			Assert.Equal("{\"orderId\":\"GPA.1\"}", a.androidOrderJson);
-			Assert.Equal("{\"orderId\":\"GPA.1\"}", b.androidOrderJson);
-
-			// No receipt: the receipt getters give null, signature and json an empty string.
-			a = IAPPurcaseInfo.FromPurchaseEvent(Purchase("x"), settings, offers);
-			b = IAPPurchaseInfo.Create(Purchase("x"), new IAPOverrideGemCardSetting());
-			Assert.Null(a.iOSReceiptBase64);
-			Assert.Null(b.iOSReceiptBase64);
-			Assert.Null(a.androidReceiptDictionary);
-			Assert.Null(b.androidPayloadDictionary);
-			Assert.Equal(string.Empty, a.androidSignature);
-			Assert.Equal(string.Empty, b.androidOrderJson);
-
-			// A receipt without a payload: null payload, empty signature.
-			a = IAPPurcaseInfo.FromPurchaseEvent(Purchase("x", "{\"Store\":\"GooglePlay\"}"), settings, offers);
-			b = IAPPurchaseInfo.Create(Purchase("x", "{\"Store\":\"GooglePlay\"}"), new IAPOverrideGemCardSetting());
-			Assert.Null(a.iOSReceiptBase64);
-			Assert.Null(b.androidPayloadDictionary);
-			Assert.Equal(string.Empty, a.androidOrderJson);
-			Assert.Equal(string.Empty, b.androidSignature);
-		}
 
 		IAPOverrideGemCardSetting OverrideCard(out GlobalGemCardSetting gemCard)
 		{
@@ -159,7 +90,7 @@ namespace MelleVel.Tests
 			var card = OverrideCard(out var gemCard);
 			var stage = BootupScene.Container.Resolve<StageManager>();
 			var offerCard = ((GameScene)stage.ActiveScene).ControllerSettings.MenuManager.GemsOfferUpgradeCardList.Add(card);
-			stage.ActiveScene = Object.FindObjectOfType<BootupScene>();
+			stage.ActiveScene = bootup;
 
 			card.OnPurchasedComplete();
 

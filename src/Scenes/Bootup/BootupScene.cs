@@ -87,6 +87,7 @@ namespace MelleVel.Scenes.Bootup
 
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();
+			GameScene.ControllerSettings.MenuManager = AddMenu(); // issue 8
 
 			Container.Inject(GameScene);
 			Container.Inject(PopupManager);

@@ -24,11 +24,12 @@ namespace MelleVel.Scenes.Game.Menu.Elements
 		}
 
 		/// <summary>
-		/// The first shown card the predicate accepts, or null; hidden cards are skipped.
+		/// The first card shown in the list that the predicate accepts, or null; hidden cards are
+		/// skipped, whether or not the menu is open.
 		/// </summary>
 		public UpgradeCard FindActive(Func<UpgradeCard, bool> Predicate)
 		{
-			return Cards.FirstOrDefault(_Card => _Card != null && _Card.gameObject.activeInHierarchy && Predicate(_Card));
+			return Cards.FirstOrDefault(_Card => _Card != null && _Card.gameObject.activeSelf && Predicate(_Card));
 		}
 	}
 }
