@@ -18,6 +18,7 @@ using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
 using MelleVel.Scenes.Game.Popups.Gift;
 using MelleVel.Scenes.Game.Popups.MustBeOnline;
+using MelleVel.Scenes.Game.Popups.Newsletter;
 using MelleVel.Server;
 using MelleVel.Settings;
 using MelleVel.State;
@@ -110,6 +111,9 @@ namespace MelleVel.Scenes.Bootup
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();
 			GameScene.ControllerSettings.MenuManager = AddMenu(); // issue 8
+
+			// issue 6: newsletter
+			Container.InstantiateComponent<NewsletterMenuButtonController>(NewChild("NewsletterMenuButton", GameScene.ControllerSettings.MenuManager.transform, true));
 
 			Container.Inject(GameScene);
 			Container.Inject(PopupManager);
