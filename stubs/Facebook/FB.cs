@@ -18,7 +18,6 @@ namespace Facebook.Unity
 	public enum HttpMethod
 	{
 		GET,
-		POST,
 		DELETE
 	}
 
