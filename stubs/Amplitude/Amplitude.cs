@@ -1,5 +1,7 @@
-// Stands in for the Amplitude analytics SDK (global namespace): user properties are printed, not sent.
+// Stands in for the Amplitude analytics SDK (global namespace): user properties and events are printed, not sent.
 using System;
+using System.Collections.Generic;
+using System.Text.Json;
 
 public class Amplitude
 {
@@ -13,5 +15,10 @@ public class Amplitude
 	public void setUserProperty(string property, string value)
 	{
 		Console.WriteLine("Amplitude setUserProperty " + property + " " + value);
+	}
+
+	public void logEvent(string eventName, IDictionary<string, object> properties)
+	{
+		Console.WriteLine("Analytics " + eventName + " " + JsonSerializer.Serialize(properties));
 	}
 }

@@ -12,12 +12,14 @@ using MelleVel.Persisting.Base;
 using MelleVel.Scenes.Bootup.Loaders;
 using MelleVel.Scenes.Bootup.Loaders.Base;
 using MelleVel.Scenes.Game;
+using MelleVel.Scenes.Game.Controllers;
 using MelleVel.Scenes.Game.Popups;
 using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
 using MelleVel.Scenes.Game.Popups.Gift;
 using MelleVel.Scenes.Game.Popups.MustBeOnline;
 using MelleVel.Settings;
+using MelleVel.Sound;
 using MelleVel.State;
 using TMPro;
 using UnityEngine;
@@ -63,6 +65,11 @@ namespace MelleVel.Scenes.Bootup
 
 			AddSubManager<DailyGoalManager>();
 
+			// issue 4: idle income and daily double
+			Bind(new SoundManager());
+			Bind(new AnalyticsManager());
+			Bind(new AdsManager());
+
 			// issue 7: gifts
 			Bind(new AchievementManager());
 			Bind(new DownloadManager());
@@ -93,6 +100,9 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.DailyGoalPopup = AddPopup<DailyGoalPopup>();
 			PopupManager.DailyGoalPopup.DailyGoalCardPreset = AddDailyGoalCardPreset();
 			PopupManager.CrateOpenPopup = AddPopup<CrateOpenPopup>();
+
+			// issue 4: idle income and daily double
+			GameScene.ControllerSettings.FlyingCoinController = Container.InstantiateComponent<FlyingCoinController>(NewChild("FlyingCoins", GameScene.transform, true));
 
 			// issue 7: gifts
 			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());
