@@ -19,10 +19,10 @@ public class SpecialOfferButtonController : MonoBehaviour
     {
         // Construct must inject the manager before this runs. AddTo ends the subscription when
         // this object is destroyed.
-        SpecialOffersManager.CurrentSpecialOffer.Subscribe(OnSpecialOfferChanged).AddTo(this);
+        SpecialOffersManager.ActiveSpecialOffer.Subscribe(OnSpecialOfferChanged).AddTo(this);
     }
 
-    protected void OnSpecialOfferChanged(SpecialOfferSetting OfferSetting)
+    protected void OnSpecialOfferChanged(SpecialOffer Offer)
     {
         // Drops the previous offer's countdown so only the current offer writes to the label.
         if (OfferTimerSubscriber != null)
@@ -30,18 +30,18 @@ public class SpecialOfferButtonController : MonoBehaviour
             OfferTimerSubscriber.Dispose();
         }
         // No active offer hides the button.
-        if (OfferSetting == null)
+        if (Offer == null)
         {
             gameObject.SetActiveOptimized(false);
         }
-        else if (OfferSetting.OfferState.TimeLeft.Value > 0)
+        else if (Offer.OfferTimeLeft.Value > 0)
         {
             countdownLabel.enabled = true;
-            OfferTimerSubscriber = OfferSetting.OfferState.TimeLeft.SubscribeWithState(OfferSetting, OnSpecialOfferTimeChanged).AddTo(this);
+            OfferTimerSubscriber = Offer.OfferTimeLeft.SubscribeWithState(Offer, OnSpecialOfferTimeChanged).AddTo(this);
         }
     }
 
-    protected void OnSpecialOfferTimeChanged(double SecondsLeft, SpecialOfferSetting OfferSetting)
+    protected void OnSpecialOfferTimeChanged(float SecondsLeft, SpecialOffer Offer)
     {
         // Called with each new TimeLeft value, so the label follows every tick.
         countdownLabel.SetLocalText(TimeSpan.FromSeconds(SecondsLeft).ToReadableString(true));

@@ -130,7 +130,7 @@ namespace MelleVel.Player
 			var args = words.Skip(2).ToArray();
 			var methodName = target.Substring(dot + 1);
 			var method = components[index].GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-				.Where(m => m.Name == methodName && Fits(m.GetParameters(), args.Length))
+				.Where(m => m.Name == methodName && Fits(m.GetParameters(), args))
 				.OrderBy(m => m.GetParameters().Length).FirstOrDefault();
 			if (method == null)
 			{
@@ -160,9 +160,25 @@ namespace MelleVel.Player
 			return false;
 		}
 
-		static bool Fits(ParameterInfo[] parameters, int count)
+		/// <summary>The method takes that many arguments and each word converts to its parameter (so `Show 5` picks Show(double), not Show(bool)).</summary>
+		static bool Fits(ParameterInfo[] parameters, string[] args)
 		{
-			return parameters.Length >= count && parameters.Skip(count).All(p => p.IsOptional);
+			if (parameters.Length < args.Length || !parameters.Skip(args.Length).All(p => p.IsOptional))
+			{
+				return false;
+			}
+			try
+			{
+				for (var i = 0; i < args.Length; i++)
+				{
+					Convert(args[i], parameters[i].ParameterType);
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
 		}
 
 		static object Convert(string word, Type type)

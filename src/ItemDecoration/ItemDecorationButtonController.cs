@@ -3,6 +3,7 @@ using MelleVel.Common;
 using MelleVel.Extensions;
 using MelleVel.Location;
 using MelleVel.Scenes.Game;
+using MelleVel.Scenes.Game.Elements;
 using MelleVel.Scenes.Game.Popups;
 using MelleVel.Settings;
 using MelleVel.State;

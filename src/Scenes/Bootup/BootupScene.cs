@@ -2,10 +2,15 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using MelleVel.Achievement;
+using MelleVel.Assets;
 using MelleVel.Common.Elements.UI;
 using MelleVel.DailyGoal;
+using MelleVel.Dependency;
+using MelleVel.DestinationEvent;
 using MelleVel.Facebook;
 using MelleVel.GameTime;
+using MelleVel.ItemDecoration;
+using MelleVel.Location;
 using MelleVel.Localization;
 using MelleVel.Persisting;
 using MelleVel.Persisting.Base;
@@ -13,13 +18,20 @@ using MelleVel.Scenes.Bootup.Loaders;
 using MelleVel.Scenes.Bootup.Loaders.Base;
 using MelleVel.Scenes.Game;
 using MelleVel.Scenes.Game.Controllers;
+using MelleVel.Scenes.Game.Elements;
 using MelleVel.Scenes.Game.Popups;
+using MelleVel.Scenes.Game.Popups.AdminGift;
 using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
 using MelleVel.Scenes.Game.Popups.Gift;
+using MelleVel.Scenes.Game.Popups.ItemStore;
+using MelleVel.Scenes.Game.Popups.Metacurrency;
+using MelleVel.Scenes.Game.Popups.MusicComplete;
 using MelleVel.Scenes.Game.Popups.MustBeOnline;
+using MelleVel.Scenes.Game.Popups.StrainUpgrade;
 using MelleVel.Settings;
 using MelleVel.Sound;
+using MelleVel.SpecialOffers;
 using MelleVel.State;
 using TMPro;
 using UnityEngine;
@@ -75,6 +87,16 @@ namespace MelleVel.Scenes.Bootup
 			Bind(new DownloadManager());
 			AddSubManager<InternetReachabilityManager>();
 
+			// issue 5: gold bars, decorations, admin gift, special offers
+			Bind(new LocationManager());
+			Bind(new AssetResources());
+			Bind(new GameSkinManager());
+			Bind(new ItemDecorationManager());
+			Bind(new DestinationEventManager());
+			Bind(new DependencyManager());
+			AddSubManager<SpecialOffersManager>();
+			AddDecorationPurchasedAnimationPrefab();
+
 			foreach (object service in Services.Concat(SubManagers))
 			{
 				Container.Inject(service);
@@ -107,6 +129,18 @@ namespace MelleVel.Scenes.Bootup
 			// issue 7: gifts
 			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());
 			PopupManager.MustBeOnlinePopup = AddPopup<MustBeOnlinePopup>();
+
+			// issue 5: gold bars, decorations, admin gift, special offers
+			PopupManager.GoldBarRewardPopup = AddPopup<GoldBarRewardPopup>();
+			PopupManager.MetacurrencyDescriptionPopup = AddPopup<MetacurrencyDescriptionPopup>();
+			PopupManager.GoldBarTutorialPopup = AddPopup<GoldBarTutorialPopup>();
+			PopupManager.ItemStorePopup = AddPopup<ItemStorePopup>();
+			PopupManager.StrainUpgradePopup = AddPopup<StrainUpgradePopup>();
+			PopupManager.AdminGiftPopup = AddPopup<AdminGiftPopup>();
+			PopupManager.MusicCompletePopup = AddPopup<MusicCompletePopup>();
+			AddItemDecorationButton();
+			AddHud<SpecialOfferButtonController>();
+			AddHud<AdminGiftController>();
 
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();

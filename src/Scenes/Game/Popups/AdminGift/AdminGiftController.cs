@@ -10,7 +10,7 @@ namespace MelleVel.Scenes.Game.Popups.AdminGift
 {
     public class AdminGiftController : MonoBehaviour
     {
-        public GameInterfaceBasedVisibility GameInterfaceComponent;
+        public GameInterfaceBasedVisibilityContainer GameInterfaceComponent;
 
         protected GameSettingsManager GameSettingsManager;
         protected PlayerStateManager PlayerStateManager;

@@ -1,0 +1,12 @@
+namespace MelleVel.ItemDecoration
+{
+	public enum ItemDecorationType
+	{
+		Base,
+		Couch,
+		Drone,
+		Kennel,
+		LED,
+		Ride
+	}
+}
