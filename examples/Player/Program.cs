@@ -1,5 +1,5 @@
 // The Player: does Unity's part for the game and no more. It starts the game's own start class, runs
-// frames in real time and reads commands from stdin (see README): click, wait, screen, quit.
+// frames in real time and reads commands from stdin (see README): click, wait, screen, network, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -49,11 +49,13 @@ namespace MelleVel.Player
 						var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 						if (words.Length > 0 && !Execute(words, now, ref waitUntil))
 						{
+							Engine.Quit();
 							return 0;
 						}
 					}
 					else if (lines.IsCompleted)
 					{
+						Engine.Quit();
 						return 0;
 					}
 				}
@@ -80,6 +82,9 @@ namespace MelleVel.Player
 				case "click":
 					Click(words);
 					break;
+				case "network":
+					Application.internetReachability = words.Length > 1 && words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+					break;
 				default:
 					Console.WriteLine("unknown command: " + words[0]);
 					break;
@@ -94,7 +99,8 @@ namespace MelleVel.Player
 				return;
 			}
 			var text = t.GetComponent<TextMeshProUGUI>();
-			Console.WriteLine(indent + t.name + (text != null && text.enabled ? " \"" + text.text + "\"" : ""));
+			var image = t.GetComponent<UnityEngine.UI.Image>();
+			Console.WriteLine(indent + t.name + (text != null && text.enabled ? " \"" + text.text + "\"" : "") + (image != null && !image.enabled ? " (image off)" : ""));
 			foreach (Transform child in t)
 			{
 				Print(child, indent + "  ");
@@ -124,7 +130,7 @@ namespace MelleVel.Player
 			var args = words.Skip(2).ToArray();
 			var methodName = target.Substring(dot + 1);
 			var method = components[index].GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-				.Where(m => m.Name == methodName && Fits(m.GetParameters(), args.Length))
+				.Where(m => m.Name == methodName && Fits(m.GetParameters(), args))
 				.OrderBy(m => m.GetParameters().Length).FirstOrDefault();
 			if (method == null)
 			{
@@ -154,9 +160,25 @@ namespace MelleVel.Player
 			return false;
 		}
 
-		static bool Fits(ParameterInfo[] parameters, int count)
+		/// <summary>The method takes that many arguments and each word converts to its parameter (so `Show 5` picks Show(double), not Show(bool)).</summary>
+		static bool Fits(ParameterInfo[] parameters, string[] args)
 		{
-			return parameters.Length >= count && parameters.Skip(count).All(p => p.IsOptional);
+			if (parameters.Length < args.Length || !parameters.Skip(args.Length).All(p => p.IsOptional))
+			{
+				return false;
+			}
+			try
+			{
+				for (var i = 0; i < args.Length; i++)
+				{
+					Convert(args[i], parameters[i].ParameterType);
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
 		}
 
 		static object Convert(string word, Type type)
