@@ -17,7 +17,6 @@ using MelleVel.Persisting.Base;
 using MelleVel.Scenes.Bootup.Loaders;
 using MelleVel.Scenes.Bootup.Loaders.Base;
 using MelleVel.Scenes.Game;
-using MelleVel.Scenes.Game.Controllers;
 using MelleVel.Scenes.Game.Elements;
 using MelleVel.Scenes.Game.Popups;
 using MelleVel.Scenes.Game.Popups.AdminGift;
@@ -124,7 +123,7 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.CrateOpenPopup = AddPopup<CrateOpenPopup>();
 
 			// issue 4: idle income and daily double
-			GameScene.ControllerSettings.FlyingCoinController = Container.InstantiateComponent<FlyingCoinController>(NewChild("FlyingCoins", GameScene.transform, true));
+			AddIdleIncome();
 
 			// issue 7: gifts
 			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());

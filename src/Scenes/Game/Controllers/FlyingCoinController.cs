@@ -12,6 +12,17 @@ namespace MelleVel.Scenes.Game.Controllers
 		public GameObject Coin, Gem, Cash, Jar, GoldJar, GoldBar;
 		public Transform CoinTarget, GemTarget, CashTarget, JarTarget, GoldBarTarget;
 
+		/// <summary>
+		/// The icons are templates and the targets mark positions: none of them shows.
+		/// </summary>
+		public void Awake()
+		{
+			foreach (Component Part in new Component[] { Coin.transform, Gem.transform, Cash.transform, Jar.transform, GoldJar.transform, GoldBar.transform, CoinTarget, GemTarget, CashTarget, JarTarget, GoldBarTarget })
+			{
+				Part.gameObject.SetActive(false);
+			}
+		}
+
 		public void DOAnimateCoin(DooperParameters Parameters)
 		{
 			DOAnimate(Coin, CoinTarget, Parameters);

@@ -11,7 +11,7 @@ using MelleVel.Scenes.Game;
 using MelleVel.DataTypes;
 using MelleVel.GameTime;
 using MelleVel.Persisting;
-using MelleVel.Scenes.Game.Elements.Businesses;
+using MelleVel.Monetization;
 using MelleVel.Settings;
 using UniRx;
 
@@ -163,7 +163,7 @@ namespace MelleVel.Scenes.Game.Popups.DailyDouble
 
             //add delay, to let sdk load
 
-            var isAdLoaded = AdsManager != null && AdsManager.AdAvailable;
+            var isAdLoaded = AdsManager != null && AdsManager.AdAvailable(AdPlacement.DailyDouble, null, false);
 
             if(isAvailableToUser) {
                 var adCheckAttempt = 0;
@@ -172,7 +172,7 @@ namespace MelleVel.Scenes.Game.Popups.DailyDouble
                 while(!isAdLoaded && adCheckAttempt < 10) {
                     yield return new WaitForSeconds(1);
 
-                    isAdLoaded = AdsManager != null && AdsManager.AdAvailable;
+                    isAdLoaded = AdsManager != null && AdsManager.AdAvailable(AdPlacement.DailyDouble, null, false);
 
                     adCheckAttempt++;
                 }
@@ -222,7 +222,7 @@ namespace MelleVel.Scenes.Game.Popups.DailyDouble
 
         public void DoDoubleClicked()
         {
-            if (AdsManager.AdAvailable)
+            if (AdsManager.AdAvailable(AdPlacement.DailyDouble, null, false))
             {
                 // The cooldown starts when the ad is requested, before it is known whether the
                 // reward is earned.
@@ -236,7 +236,7 @@ namespace MelleVel.Scenes.Game.Popups.DailyDouble
             }
         }
 
-        public override void DOHide()
+        protected override void DOHide()
         {
             base.DOHide();
 

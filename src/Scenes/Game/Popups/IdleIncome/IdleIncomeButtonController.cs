@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using MelleVel.State;
-using MelleVel.Elements;
 using MelleVel.Settings;
 
 using UniRx;
@@ -22,7 +21,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome
     /// </summary>
     public class IdleIncomeButtonController : MonoBehaviour
     {
-        public GameInterfaceBasedVisibility GameInterfaceComponent;
+        public GameInterfaceBasedVisibilityContainer GameInterfaceComponent;
         protected GameSettingsManager GameSettingsManager;
         protected PlayerStateManager PlayerStateManager;
         protected GameScene GameScene;
