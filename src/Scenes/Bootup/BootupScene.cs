@@ -2,25 +2,38 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using MelleVel.Achievement;
+using MelleVel.Assets;
 using MelleVel.Common.Elements.UI;
 using MelleVel.DailyGoal;
+using MelleVel.Dependency;
+using MelleVel.DestinationEvent;
 using MelleVel.Facebook;
 using MelleVel.GameTime;
 using MelleVel.GoalTournament;
+using MelleVel.ItemDecoration;
+using MelleVel.Location;
 using MelleVel.Localization;
 using MelleVel.Persisting;
 using MelleVel.Persisting.Base;
 using MelleVel.Scenes.Bootup.Loaders;
 using MelleVel.Scenes.Bootup.Loaders.Base;
 using MelleVel.Scenes.Game;
+using MelleVel.Scenes.Game.Elements;
 using MelleVel.Scenes.Game.Popups;
+using MelleVel.Scenes.Game.Popups.AdminGift;
 using MelleVel.Scenes.Game.Popups.Crates;
 using MelleVel.Scenes.Game.Popups.DailyGoal;
 using MelleVel.Scenes.Game.Popups.Gift;
+using MelleVel.Scenes.Game.Popups.ItemStore;
+using MelleVel.Scenes.Game.Popups.Metacurrency;
+using MelleVel.Scenes.Game.Popups.MusicComplete;
 using MelleVel.Scenes.Game.Popups.MustBeOnline;
 using MelleVel.Scenes.Game.Popups.Newsletter;
+using MelleVel.Scenes.Game.Popups.StrainUpgrade;
 using MelleVel.Server;
 using MelleVel.Settings;
+using MelleVel.Sound;
+using MelleVel.SpecialOffers;
 using MelleVel.State;
 using TMPro;
 using UnityEngine;
@@ -66,6 +79,11 @@ namespace MelleVel.Scenes.Bootup
 
 			AddSubManager<DailyGoalManager>();
 
+			// issue 4: idle income and daily double
+			Bind(new SoundManager());
+			Bind(new AnalyticsManager());
+			Bind(new AdsManager());
+
 			// issue 6: server
 			Bind(Managers.AddComponent<ServerManager>());
 			Bind(new GoalTournamentManager());
@@ -76,6 +94,16 @@ namespace MelleVel.Scenes.Bootup
 			Bind(new AchievementManager());
 			Bind(new DownloadManager());
 			AddSubManager<InternetReachabilityManager>();
+
+			// issue 5: gold bars, decorations, admin gift, special offers
+			Bind(new LocationManager());
+			Bind(new AssetResources());
+			Bind(new GameSkinManager());
+			Bind(new ItemDecorationManager());
+			Bind(new DestinationEventManager());
+			Bind(new DependencyManager());
+			AddSubManager<SpecialOffersManager>();
+			AddDecorationPurchasedAnimationPrefab();
 
 			foreach (object service in Services.Concat(SubManagers))
 			{
@@ -104,13 +132,30 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.DailyGoalPopup.DailyGoalCardPreset = AddDailyGoalCardPreset();
 			PopupManager.CrateOpenPopup = AddPopup<CrateOpenPopup>();
 
+			// issue 4: idle income and daily double
+			AddIdleIncome();
+
 			// issue 7: gifts
 			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());
 			PopupManager.MustBeOnlinePopup = AddPopup<MustBeOnlinePopup>();
 
+			// issue 5: gold bars, decorations, admin gift, special offers
+			PopupManager.GoldBarRewardPopup = AddPopup<GoldBarRewardPopup>();
+			PopupManager.MetacurrencyDescriptionPopup = AddPopup<MetacurrencyDescriptionPopup>();
+			PopupManager.GoldBarTutorialPopup = AddPopup<GoldBarTutorialPopup>();
+			PopupManager.ItemStorePopup = AddPopup<ItemStorePopup>();
+			PopupManager.StrainUpgradePopup = AddPopup<StrainUpgradePopup>();
+			PopupManager.AdminGiftPopup = AddPopup<AdminGiftPopup>();
+			PopupManager.MusicCompletePopup = AddPopup<MusicCompletePopup>();
+			AddItemDecorationButton();
+			AddHud<SpecialOfferButtonController>();
+			AddHud<AdminGiftController>();
+
+			// issue 8: IAP
+			GameScene.ControllerSettings.MenuManager = AddMenu();
+
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();
-			GameScene.ControllerSettings.MenuManager = AddMenu(); // issue 8
 
 			// issue 6: newsletter
 			Container.InstantiateComponent<NewsletterMenuButtonController>(NewChild("NewsletterMenuButton", GameScene.ControllerSettings.MenuManager.transform, true));
