@@ -32,14 +32,12 @@ namespace MelleVel.Tests
 		public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
 
 		/// <summary>
-		/// Where the game's requests go in tests that start no server of their own.
+		/// Tests that start no server of their own have none: their requests fail at once.
 		/// </summary>
-		public static readonly Loopback Shared = new Loopback();
-
 		[ModuleInitializer]
-		internal static void PointTheGameAtTheSharedLoopback()
+		internal static void NoServer()
 		{
-			ServerManager.ServerUrl = Shared.Url;
+			ServerManager.ServerUrl = "";
 		}
 
 		public Loopback()
@@ -83,7 +81,7 @@ namespace MelleVel.Tests
 		public void Dispose()
 		{
 			Listener.Close();
-			ServerManager.ServerUrl = Shared.Url;
+			NoServer();
 		}
 
 		/// <summary>

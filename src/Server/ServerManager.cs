@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using MelleVel.Server.Endpoints.Base;
 using MelleVel.Server.Serializable;
 using UnityEngine;
@@ -20,7 +21,8 @@ namespace MelleVel.Server
 		private readonly ConcurrentQueue<Action> Replies = new ConcurrentQueue<Action>();
 
 		/// <summary>
-		/// The server the requests go to: ServerConfiguration's URL unless set.
+		/// The server the requests go to: ServerConfiguration's URL unless set. Set empty, there is
+		/// no server and every request fails as not reached.
 		/// </summary>
 		public static string ServerUrl;
 
@@ -46,7 +48,17 @@ namespace MelleVel.Server
 		public void Post(string path, string json, Action<int, string> Completed)
 		{
 			string url = (ServerUrl ?? ServerConfiguration.Instance.Url).TrimEnd('/') + "/" + path;
-			Client.PostAsync(url, new StringContent(json, Encoding.UTF8, "application/json")).ContinueWith(Task =>
+			Task<HttpResponseMessage> Request;
+			try
+			{
+				Request = Client.PostAsync(url, new StringContent(json, Encoding.UTF8, "application/json"));
+			}
+			catch (InvalidOperationException e)
+			{
+				Request = Task.FromException<HttpResponseMessage>(e);
+			}
+
+			Request.ContinueWith(Task =>
 			{
 				int StatusCode = 0;
 				string Text = Task.IsFaulted ? Task.Exception.GetBaseException().Message : "Timed out";
@@ -57,7 +69,7 @@ namespace MelleVel.Server
 				}
 
 				Replies.Enqueue(() => Completed(StatusCode, Text));
-			});
+			}, TaskContinuationOptions.ExecuteSynchronously);
 		}
 
 		public void Update()
