@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using MelleVel.IAP;
 using MelleVel.Persisting;
+using MelleVel.Scenes.Game.Popups;
 using MelleVel.Server;
 using MelleVel.Server.Endpoints.Base;
 using MelleVel.Server.Endpoints.Player;
@@ -269,11 +270,12 @@ namespace MelleVel.Tests
 		[Fact]
 		public void LostSaveIsRecoveredAsTheAdminGift()
 		{
-			Server.Replies["players/data/recoverFromDataLoss"] = (200, "{\"adminGift\": {\"title\": \"Sorry\", \"locationID\": \"Home\", \"gifts\": [{\"type\": \"Coin\", \"count\": \"500\"}]}}");
+			Server.Replies["players/data/recoverFromDataLoss"] = (200, "{\"adminGift\": {\"title\": \"Sorry\", \"message\": \"Back\", \"locationID\": \"Home\", \"gifts\": [{\"type\": \"Coin\", \"count\": \"500\"}]}}");
 			GameStart.Run(metaJson: "{ \"cachedPlayerID\": \"p1\" }");
 			Assert.True(Server.Received.TryDequeue(out var sent));
 			Assert.Equal(("players/data/recoverFromDataLoss", "p1"), (sent.Path, (string)sent.Body["playerID"]));
-			Assert.Equal("Home", GameStart.Get<PlayerStateManager>().StateMeta.CacheGift.LocationID);
+			Assert.Null(GameStart.Get<PlayerStateManager>().StateMeta.CacheGift);
+			Assert.Equal("Sorry", GameStart.Get<GamePopupManager>().AdminGiftPopup.TitleLabel.text);
 			Assert.Contains("Analytics Data Loss Recover Success", Output.ToString());
 		}
 
