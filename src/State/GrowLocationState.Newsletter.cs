@@ -4,6 +4,8 @@ namespace MelleVel.State
 {
 	public partial class GrowLocationState
 	{
+		public int GoldJars { get; set; }
+
 		/// <summary>
 		/// The businesses unlocked here by key, with what unlocked them.
 		/// </summary>

@@ -28,6 +28,7 @@ using MelleVel.Scenes.Game.Popups.ItemStore;
 using MelleVel.Scenes.Game.Popups.Metacurrency;
 using MelleVel.Scenes.Game.Popups.MusicComplete;
 using MelleVel.Scenes.Game.Popups.MustBeOnline;
+using MelleVel.Scenes.Game.Popups.NewsLetter;
 using MelleVel.Scenes.Game.Popups.Newsletter;
 using MelleVel.Scenes.Game.Popups.StrainUpgrade;
 using MelleVel.Server;
@@ -158,6 +159,8 @@ namespace MelleVel.Scenes.Bootup
 			AddHud<SeedsComponent>();
 
 			// issue 6: newsletter
+			PopupManager.NewsletterRewardPopup = AddPopup<NewsletterRewardPopup>();
+			AddHud<NewsletterHomeButtonController>();
 			Container.InstantiateComponent<NewsletterMenuButtonController>(NewChild("NewsletterMenuButton", GameScene.ControllerSettings.MenuManager.transform, true));
 
 			Container.Inject(GameScene);

@@ -19,7 +19,7 @@ namespace MelleVel.Scenes.Game.Popups.NewsLetter
     /// </summary>
     public class NewsletterHomeButtonController : MonoBehaviourRoutineRunner
     {
-        public Elements.GameInterfaceBasedVisibility GameInterfaceComponent;
+        public Elements.GameInterfaceBasedVisibilityContainer GameInterfaceComponent;
         protected Routine ExecutionRoutine;
 
         protected GameSettingsManager GameSettingsManager;
