@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text;
 using MelleVel.Scenes.Game;
@@ -16,22 +15,8 @@ namespace MelleVel.Tests
 	/// J8: the stored subscriber is sent to the server, then the reward is claimed once; the menu
 	/// button opens the sign-up URL with the Base64 token.
 	/// </summary>
-	public class NewsletterTests : IDisposable
+	public class NewsletterTests : LoopbackGameTest
 	{
-		private readonly Loopback Server = new Loopback();
-		private readonly StringWriter Output = new StringWriter();
-		private readonly TextWriter Console = System.Console.Out;
-
-		public NewsletterTests()
-		{
-			System.Console.SetOut(Output);
-		}
-
-		public void Dispose()
-		{
-			System.Console.SetOut(Console);
-			Server.Dispose();
-		}
 
 		[Fact]
 		public void StoredSubscriberIsSentAndTheRewardIsGivenOnce()

@@ -236,15 +236,15 @@ namespace MelleVel.Tests
 namespace MelleVel.Tests
 {
 	/// <summary>
-	/// J2: the bootup backs the save up, or recovers a lost one as the admin gift.
+	/// A test with its own loopback server that reads what the game prints.
 	/// </summary>
-	public class BackupTests : IDisposable
+	public abstract class LoopbackGameTest : IDisposable
 	{
-		private readonly Loopback Server = new Loopback();
-		private readonly StringWriter Output = new StringWriter();
+		protected readonly Loopback Server = new Loopback();
+		protected readonly StringWriter Output = new StringWriter();
 		private readonly TextWriter Console = System.Console.Out;
 
-		public BackupTests()
+		protected LoopbackGameTest()
 		{
 			System.Console.SetOut(Output);
 		}
@@ -254,6 +254,13 @@ namespace MelleVel.Tests
 			System.Console.SetOut(Console);
 			Server.Dispose();
 		}
+	}
+
+	/// <summary>
+	/// J2: the bootup backs the save up, or recovers a lost one as the admin gift.
+	/// </summary>
+	public class BackupTests : LoopbackGameTest
+	{
 
 		[Fact]
 		public void ReturningPlayersSaveReachesTheServerAsBackup()
