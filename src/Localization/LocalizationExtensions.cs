@@ -9,7 +9,7 @@ namespace MelleVel.Localization
 		/// </summary>
 		public static void SetLocalText(this TextMeshProUGUI label, string text)
 		{
-			label.text = LocalizationManager.Instance == null ? text : LocalizationManager.Instance.Resolve(text);
+			label.text = LocalizationManager.Instance == null || text == null ? text : LocalizationManager.Instance.Resolve(text);
 		}
 	}
 }

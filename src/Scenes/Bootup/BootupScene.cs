@@ -80,23 +80,23 @@ namespace MelleVel.Scenes.Bootup
 
 			AddSubManager<DailyGoalManager>();
 
-			// issue 4: idle income and daily double
+			// idle income and daily double
 			Bind(new SoundManager());
 			Bind(new AnalyticsManager());
 			Bind(new AdsManager());
 
-			// issue 6: server
+			// server
 			Bind(Managers.AddComponent<ServerManager>());
 			Bind(new GoalTournamentManager());
 			Bind(new GameCenterManager());
 			Bind(new FirebaseManager());
 
-			// issue 7: gifts
+			// gifts
 			Bind(new AchievementManager());
 			Bind(new DownloadManager());
 			AddSubManager<InternetReachabilityManager>();
 
-			// issue 5: gold bars, decorations, admin gift, special offers
+			// gold bars, decorations, admin gift, special offers
 			Bind(new LocationManager());
 			Bind(new AssetResources());
 			Bind(new GameSkinManager());
@@ -112,7 +112,7 @@ namespace MelleVel.Scenes.Bootup
 			}
 
 			AddLoader<PlayerStateLoader>();
-			AddLoader<BackupUserDataLoader>(); // issue 6
+			AddLoader<BackupUserDataLoader>();
 		}
 
 		public void Start()
@@ -133,14 +133,14 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.DailyGoalPopup.DailyGoalCardPreset = AddDailyGoalCardPreset();
 			PopupManager.CrateOpenPopup = AddPopup<CrateOpenPopup>();
 
-			// issue 4: idle income and daily double
+			// idle income and daily double
 			AddIdleIncome();
 
-			// issue 7: gifts
+			// gifts
 			GiftPopupLayout.Build(PopupManager.GiftPopup = AddPopup<GiftPopup>());
 			PopupManager.MustBeOnlinePopup = AddPopup<MustBeOnlinePopup>();
 
-			// issue 5: gold bars, decorations, admin gift, special offers
+			// gold bars, decorations, admin gift, special offers
 			PopupManager.GoldBarRewardPopup = AddPopup<GoldBarRewardPopup>();
 			PopupManager.MetacurrencyDescriptionPopup = AddPopup<MetacurrencyDescriptionPopup>();
 			PopupManager.GoldBarTutorialPopup = AddPopup<GoldBarTutorialPopup>();
@@ -152,13 +152,13 @@ namespace MelleVel.Scenes.Bootup
 			AddHud<SpecialOfferButtonController>();
 			AddHud<AdminGiftController>();
 
-			// issue 8: IAP
+			// IAP
 			GameScene.ControllerSettings.MenuManager = AddMenu();
 
 			AddHud<DailyGoalButtonController>();
 			AddHud<SeedsComponent>();
 
-			// issue 6: newsletter
+			// newsletter
 			PopupManager.NewsletterRewardPopup = AddPopup<NewsletterRewardPopup>();
 			AddHud<NewsletterHomeButtonController>();
 			Container.InstantiateComponent<NewsletterMenuButtonController>(NewChild("NewsletterMenuButton", GameScene.ControllerSettings.MenuManager.transform, true));
