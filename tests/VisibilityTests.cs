@@ -1,5 +1,7 @@
 using MelleVel.Location;
+using MelleVel.Scenes.Game;
 using MelleVel.Scenes.Game.Elements;
+using MelleVel.Scenes.Game.Popups.IdleIncome;
 using UnityEngine;
 using Xunit;
 using Zenject;
@@ -66,6 +68,19 @@ namespace MelleVel.Tests
 			first.SetActive(false);
 			container.SwitchInterface(GameInterfaceType.Gameplay);
 			Assert.True(first.activeSelf);
+		}
+
+		[Fact]
+		public void FromTheStartTheHudHidesWhileTheMenuIsOpen()
+		{
+			GameStart.Run();
+			GameObject button = GameStart.Find<IdleIncomeButtonController>().GameInterfaceComponent.Elements[0];
+			GameScene scene = GameStart.Get<GameScene>();
+			scene.ToggleGeneralMenu();
+			Assert.Equal(GameInterfaceType.Menu, scene.GameInterface.Value);
+			Assert.False(button.activeInHierarchy);
+			scene.ToggleGeneralMenu();
+			Assert.True(button.activeInHierarchy);
 		}
 	}
 }

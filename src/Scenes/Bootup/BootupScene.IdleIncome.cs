@@ -32,7 +32,8 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.DailyDoublePopup = AddPopup<DailyDoublePopup>();
 			PopupManager.DailyDoublePopup.ContainerTooltip.SetActive(false);
 			PopupManager.VideoErrorPopup = AddPopup<VideoErrorPopup>();
-			AddHud<IdleIncomeButtonController>();
+			IdleIncomeButtonController IdleIncomeButton = AddHud<IdleIncomeButtonController>();
+			IdleIncomeButton.GameInterfaceComponent = AddGameplayVisibility(IdleIncomeButton);
 
 			PlayerStateManager State = Container.Resolve<PlayerStateManager>();
 			State.StartIdleTime(State.StateMeta.LastSaveTime, IdleIncomeReason.Bootup);

@@ -150,7 +150,8 @@ namespace MelleVel.Scenes.Bootup
 			PopupManager.MusicCompletePopup = AddPopup<MusicCompletePopup>();
 			AddItemDecorationButton();
 			AddHud<SpecialOfferButtonController>();
-			AddHud<AdminGiftController>();
+			AdminGiftController adminGift = AddHud<AdminGiftController>();
+			adminGift.GameInterfaceComponent = AddGameplayVisibility(adminGift);
 
 			// IAP
 			GameScene.ControllerSettings.MenuManager = AddMenu();
@@ -160,8 +161,10 @@ namespace MelleVel.Scenes.Bootup
 
 			// newsletter
 			PopupManager.NewsletterRewardPopup = AddPopup<NewsletterRewardPopup>();
-			AddHud<NewsletterHomeButtonController>();
-			Container.InstantiateComponent<NewsletterMenuButtonController>(NewChild("NewsletterMenuButton", GameScene.ControllerSettings.MenuManager.transform, true));
+			NewsletterHomeButtonController newsletterHome = AddHud<NewsletterHomeButtonController>();
+			newsletterHome.GameInterfaceComponent = AddGameplayVisibility(newsletterHome);
+			NewsletterMenuButtonController newsletterMenu = Container.InstantiateComponent<NewsletterMenuButtonController>(NewChild("NewsletterMenuButton", GameScene.ControllerSettings.MenuManager.transform, true));
+			newsletterMenu.TextCaption.transform.SetParent(newsletterMenu.ContainerNewsletterButton.transform);
 
 			Container.Inject(GameScene);
 			Container.Inject(PopupManager);
@@ -265,6 +268,19 @@ namespace MelleVel.Scenes.Bootup
 		protected T AddHud<T>() where T : MonoBehaviour
 		{
 			return Container.InstantiateComponent<T>(NewChild(typeof(T).Name, Hud.transform, true));
+		}
+
+		/// <summary>
+		/// A visibility container on the HUD controller's object, shown in Gameplay mode and hidden
+		/// while visiting a destination; its element is the controller's button.
+		/// </summary>
+		protected GameInterfaceBasedVisibilityContainer AddGameplayVisibility(MonoBehaviour controller)
+		{
+			GameInterfaceBasedVisibilityContainer visibility = Container.InstantiateComponent<GameInterfaceBasedVisibilityContainer>(controller.gameObject);
+			visibility.GameplayMode = true;
+			visibility.HideWhenVisitingDestination = true;
+			visibility.Elements = new[] { NewChild("Button", controller.transform, true) };
+			return visibility;
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using MelleVel.Scenes.Game.Elements;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,12 +15,14 @@ namespace MelleVel.Scenes.Game
 		protected Action IAPMenuClosed;
 
 		/// <summary>
-		/// Opens the menu (the gem offers) or, when open, closes it and runs the OnClosed given when it opened.
+		/// Opens the menu (the gem offers) or, when open, closes it and runs the OnClosed given when it opened;
+		/// the interface is Menu while it is open.
 		/// </summary>
 		public void ToggleIAPMenu(Action OnClosed)
 		{
 			GameObject Menu = ControllerSettings.MenuManager.gameObject;
 			Menu.SetActive(!Menu.activeSelf);
+			GameInterface.Value = Menu.activeSelf ? GameInterfaceType.Menu : GameInterfaceType.Gameplay;
 			if (Menu.activeSelf)
 			{
 				IAPMenuClosed = OnClosed;

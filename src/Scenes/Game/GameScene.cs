@@ -24,5 +24,19 @@ namespace MelleVel.Scenes.Game
 		};
 
 		public ReactiveProperty<GameInterfaceType> GameInterface = new ReactiveProperty<GameInterfaceType>(GameInterfaceType.Gameplay);
+
+		/// <summary>
+		/// Every visibility container in the scene follows the interface mode.
+		/// </summary>
+		public void Start()
+		{
+			GameInterface.Subscribe(type =>
+			{
+				foreach (GameInterfaceBasedVisibilityContainer container in GetComponentsInChildren<GameInterfaceBasedVisibilityContainer>(true))
+				{
+					container.SwitchInterface(type);
+				}
+			}).AddTo(this);
+		}
 	}
 }
