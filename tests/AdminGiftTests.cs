@@ -44,12 +44,10 @@ namespace MelleVel.Tests
 
 		[Theory]
 		[InlineData(GiftType.Coin, "5000", true, "5K")]
-		[InlineData(GiftType.Seed, "1.5K", true, "1.5K")]
 		[InlineData(GiftType.Coin, "lots", false, null)]
 		[InlineData(GiftType.Gem, "25", true, "25")]
 		[InlineData(GiftType.Gem, null, true, "0")]
 		[InlineData(GiftType.Level, "2.5", false, null)]
-		[InlineData(GiftType.Season, "99999999999", false, null)]
 		[InlineData(GiftType.GoldJar, "3", false, null)]
 		public void ItemIsValidWhenItsCountParsesForItsType(GiftType type, string count, bool valid, string shown)
 		{

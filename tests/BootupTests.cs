@@ -13,14 +13,22 @@ using Xunit;
 namespace MelleVel.Tests
 {
 	/// <summary>
-	/// Starts the game the Player's way, in a fresh data folder, optionally with a save.
+	/// Starts the game the Player's way, in a fresh data folder, optionally with a save and with
+	/// other files written before the bootup. The data folders are removed when the tests end.
 	/// </summary>
 	public static class GameStart
 	{
-		public static string Run(string stateJson = null, float seconds = 0.2f, string metaJson = null)
+		private static readonly string Root = Directory.CreateTempSubdirectory("melle-test-").FullName;
+
+		static GameStart()
+		{
+			AppDomain.CurrentDomain.ProcessExit += (sender, args) => Directory.Delete(Root, true);
+		}
+
+		public static string Run(string stateJson = null, float seconds = 0.2f, string metaJson = null, Action beforeBootup = null)
 		{
 			Engine.Reset();
-			string dir = Path.Combine(Path.GetTempPath(), "melle-test-" + Guid.NewGuid().ToString("N"));
+			string dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			Application.persistentDataPath = dir;
 			if (stateJson != null)
@@ -31,6 +39,7 @@ namespace MelleVel.Tests
 			{
 				File.WriteAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName), metaJson);
 			}
+			beforeBootup?.Invoke();
 			new GameObject("Bootup").AddComponent<BootupScene>();
 			// The bootup's backup waits for the server's answer, which comes in real time.
 			Loopback.RunUntil(() => Engine.AllObjects.Any(o => o.GetComponent<GameScene>() != null));
@@ -74,20 +83,6 @@ namespace MelleVel.Tests
 			Assert.Equal(7, players.State.TotalDroneTaps);
 			Assert.Contains("\"totalDroneTaps\": 7", File.ReadAllText(Path.Combine(dir, "PlayerState.json")));
 			Assert.Contains("\"cash\": 2500", players.PlayerStateSaveManager.PlayerStateIOManager.LoadDataForBackup().PlayerData);
-		}
-
-		[Fact]
-		public void PausedSavingWaitsUntilReleased()
-		{
-			string dir = GameStart.Run();
-			var players = GameStart.Get<PlayerStateManager>();
-			IDisposable pause = players.PlayerStateSaveManager.Pause();
-			players.State.TotalJarsOpened = 9;
-			Engine.Run(1.5f);
-			string path = Path.Combine(dir, "PlayerState.json");
-			Assert.DoesNotContain("\"totalJarsOpened\": 9", File.ReadAllText(path));
-			pause.Dispose();
-			Assert.Contains("\"totalJarsOpened\": 9", File.ReadAllText(path));
 		}
 	}
 

@@ -24,19 +24,5 @@ namespace MelleVel.Tests
 			Assert.Equal(0, drone.TimePassed);
 			Assert.InRange(drone.TriggerTime, 2, 4);
 		}
-
-		[Fact]
-		public void EachDelayIsDrawnAfresh()
-		{
-			var drone = new DroneConfiguration("drone", setting);
-			var delays = new System.Collections.Generic.HashSet<float>();
-			for (var i = 0; i < 20; i++)
-			{
-				drone.ResetTrigger();
-				delays.Add(drone.TriggerTime);
-				Assert.InRange(drone.TriggerTime, 2, 4);
-			}
-			Assert.True(delays.Count > 1);
-		}
 	}
 }

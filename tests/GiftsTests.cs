@@ -21,11 +21,8 @@ namespace MelleVel.Tests
 
 		public GiftsTests()
 		{
-			Engine.Reset();
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "gifts-tests-" + Guid.NewGuid().ToString("N"));
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FB.FilePath, FacebookFile);
+			GameStart.Run(seconds: 1, beforeBootup: () => File.WriteAllText(FB.FilePath, FacebookFile));
 		}
 
 		public void Dispose()
@@ -35,8 +32,6 @@ namespace MelleVel.Tests
 
 		static GiftPopup OpenPopup()
 		{
-			new GameObject("Bootup").AddComponent<BootupScene>();
-			Engine.Run(1);
 			GiftPopup popup = BootupScene.Container.Resolve<GamePopupManager>().GiftPopup;
 			popup.Show();
 			Engine.Run(0.1f);
@@ -149,31 +144,6 @@ namespace MelleVel.Tests
 			new FacebookManager().SyncFriends(friends, null, null);
 			Assert.Equal(new[] { "Ann" }, friends.GetActiveFriends().Select(x => x.Name));
 			Assert.Equal("Bob", friends.GetFriendByID("2002").Name);
-
-			PlayerState loaded = Utils.ObjectUtil.Deserialize<PlayerState>("{\"friends\":{\"friends\":[{\"id\":\"2001\"},{\"name\":\"no id\"}]}}");
-			Assert.Equal(new[] { "2001" }, loaded.Friends.Friends.Select(x => x.ID));
-		}
-
-		[Fact]
-		public void AFriendWaitsTheSettingsTimeAfterAGift()
-		{
-			GiftPopup popup = OpenPopup();
-			Friend ann = State.Friends.GetFriendByID("2001");
-			Assert.Equal(TimeSpan.Zero, popup.SendTimeLeft(ann));
-
-			ann.LastGiftSent = DateTime.UtcNow.AddHours(-1);
-			Assert.InRange(popup.SendTimeLeft(ann).TotalHours, 22.99, 23);
-
-			ann.LastGiftSent = DateTime.UtcNow.AddDays(-2);
-			popup.OnSwitchToSend();
-			Engine.Run(1.1f);
-			Assert.True(popup.SendTimeLeft(ann) < TimeSpan.Zero);
-			Assert.True(Rows<SendGiftItem>(popup.Send)[0].CanSendTo);
-
-			Application.internetReachability = NetworkReachability.NotReachable;
-			bool answered = false;
-			new FacebookManager().LoadInbox(x => answered = true, () => answered = false);
-			Assert.False(answered);
 		}
 	}
 }

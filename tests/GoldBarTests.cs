@@ -30,17 +30,19 @@ namespace MelleVel.Tests
 		{
 			string dir = GameStart.Run();
 			var players = GameStart.Get<PlayerStateManager>();
+			string meta = File.ReadAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName));
 			Popups.GoldBarRewardPopup.Show(5);
 			Assert.True(Popups.GoldBarRewardPopup.IsActiveInHierarchy);
-			Assert.True(players.PlayerStateSaveManager.IsPaused);
+			// While the popup is up, the autosave waits.
+			Engine.Run(1.1f);
+			Assert.Equal(meta, File.ReadAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName)));
 			Popups.GoldBarRewardPopup.OnClick();
 			Popups.GoldBarRewardPopup.OnClick();
-			Engine.Run(0.2f);
+			Engine.Tick(0.02f);
 			Popups.GoldBarRewardPopup.OnClick();
 			Assert.Equal(5, players.State.GoldBars.Value.ToDouble());
 			Assert.False(Popups.GoldBarRewardPopup.IsActiveInHierarchy);
-			Assert.False(players.PlayerStateSaveManager.IsPaused);
-			Engine.Run(1.1f);
+			// The waiting save is written as the popup lets go, with the gold bars.
 			Assert.Contains("\"goldBars\": 5", File.ReadAllText(Path.Combine(dir, "PlayerState.json")));
 		}
 

@@ -8,35 +8,23 @@ using MelleVel.Settings.Elements.Cards.Global;
 using MelleVel.Settings.Elements.Cards.IAP;
 using MelleVel.SpecialOffers;
 using MelleVel.State;
-using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 namespace MelleVel.Tests
 {
-	public class IAPTests : System.IDisposable
+	public class IAPTests
 	{
 		const string AndroidReceipt = "{\"Payload\":\"{\\\"signature\\\":\\\"c2ln\\\",\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"GPA.1\\\\\\\"}\\\"}\"}";
 
-		readonly string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "iap-tests-" + System.Guid.NewGuid());
-		readonly BootupScene bootup;
 		readonly GameSettingsManager settings;
 		readonly SpecialOffersManager offers;
 
 		public IAPTests()
 		{
-			Engine.Reset();
-			Application.SetPersistentDataPath(data);
-			bootup = new GameObject("Bootup").AddComponent<BootupScene>();
-			Engine.Run(3);
+			GameStart.Run(seconds: 3);
 			settings = BootupScene.Container.Resolve<GameSettingsManager>();
 			offers = BootupScene.Container.Resolve<SpecialOffersManager>();
-		}
-
-		public void Dispose()
-		{
-			Engine.Reset();
-			System.IO.Directory.Delete(data, true);
 		}
 
 		static PurchaseEventArgs Purchase(string id, string receipt = null)
@@ -167,7 +155,7 @@ namespace MelleVel.Tests
 			var card = OverrideCard(out var gemCard);
 			var stage = BootupScene.Container.Resolve<StageManager>();
 			var offerCard = ((GameScene)stage.ActiveScene).ControllerSettings.MenuManager.GemsOfferUpgradeCardList.Add(card);
-			stage.ActiveScene = bootup;
+			stage.ActiveScene = GameStart.Find<BootupScene>();
 
 			card.OnPurchasedComplete();
 

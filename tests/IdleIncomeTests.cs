@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Ads;
 using MelleVel.GameTime;
 using MelleVel.Scenes.Bootup;
@@ -22,6 +21,14 @@ namespace MelleVel.Tests
 			"{\"index\":4,\"unlocked\":true,\"business\":\"wheat\",\"productionAmount\":3,\"autoProduce\":true}," +
 			"{\"index\":8,\"unlocked\":true,\"business\":\"beet\",\"productionAmount\":5}]}";
 
+		/// <summary>
+		/// The ad stand-in's case is set here, so the machine's ADS variable does not reach the tests.
+		/// </summary>
+		public IdleIncomeTests()
+		{
+			RewardedVideo.Mode = "";
+		}
+
 		public void Dispose()
 		{
 			RewardedVideo.Mode = "";
@@ -29,14 +36,7 @@ namespace MelleVel.Tests
 
 		static void Start(double secondsAway, int gems = 5)
 		{
-			Engine.Reset();
-			string dir = Path.Combine(Path.GetTempPath(), "idle-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			Application.persistentDataPath = dir;
-			File.WriteAllText(Path.Combine(dir, PlayerStateIOManager.StateFileName), Save.Replace("GEMS", gems.ToString()));
-			File.WriteAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName), new PlayerStateMeta { LastSaveTime = DateTime.UtcNow.AddSeconds(-secondsAway) }.Serialize());
-			new GameObject("Bootup").AddComponent<BootupScene>();
-			Engine.Run(1);
+			GameStart.Run(Save.Replace("GEMS", gems.ToString()), 1, new PlayerStateMeta { LastSaveTime = DateTime.UtcNow.AddSeconds(-secondsAway) }.Serialize());
 		}
 
 		static PlayerStateManager Players

@@ -73,10 +73,9 @@ namespace MelleVel.Tests
 			Assert.Same(forced, Manager.TopPopup);
 			Assert.True(top.IsActiveInHierarchy);
 			waiting.Show(new PopupTrigger { Priority = 600, DelayedExecution = true });
-			Assert.Contains(waiting, Manager.WaitingPopups);
-			forced.Show(false);
-			Assert.Single(Manager.WaitingPopups);
+			Assert.False(waiting.IsActiveInHierarchy);
 			forced.ManualHide();
+			Assert.True(waiting.IsActiveInHierarchy);
 			Assert.Same(waiting, Manager.TopPopup);
 		}
 
@@ -91,18 +90,6 @@ namespace MelleVel.Tests
 			over.Close_Clicked();
 			Assert.True(under.IsActiveInHierarchy);
 			Assert.Same(under, Manager.TopPopup);
-		}
-
-		[Fact]
-		public void HideCallbacksRunUntilReleased()
-		{
-			TestPopup popup = Add("popup", 0);
-			int hides = 0;
-			popup.SetGeneralHideCallBack<TestPopup>(p => hides++).Show();
-			popup.AutoHide();
-			popup.ReleaseCallBack<TestPopup>().Show();
-			popup.ManualHide();
-			Assert.Equal(1, hides);
 		}
 	}
 }

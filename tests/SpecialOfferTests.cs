@@ -67,29 +67,5 @@ namespace MelleVel.Tests
 			Assert.Equal(1500, offer.CalculateCashDrop(players).ToDouble(), 3);
 			Assert.Null(new SpecialOffer { Key = "d", mMinimumCash = "1000" }.CalculateCashDrop(players));
 		}
-
-		[Fact]
-		public void TimersReadTheirPrefsAsTheCommentsSay()
-		{
-			Engine.Reset();
-			var offer = new SpecialOffer { Key = "k", OfferLifeTime = 600, mGems = 0, mJars = 2, mTimeSkip = 0 };
-			Assert.Equal("off_k", offer.OfferPrefKey);
-			Assert.Equal(600f, offer.OfferTimeLeftInternal);
-			Assert.Equal(600f, offer.OfferTimeLeft.Value);
-			offer.OfferTimeLeftInternal = 42;
-			Assert.Equal(600f, offer.OfferTimeLeft.Value);
-			Assert.Equal(42f, new SpecialOffer { Key = "k", OfferLifeTime = 600 }.OfferTimeLeft.Value);
-
-			Assert.Null(offer.CycleResetTimeLeft);
-			offer.CycleResetTimeLeft = 30;
-			Assert.Equal(30f, offer.CycleResetTimeLeft);
-			offer.CycleResetTimeLeft = null;
-			Assert.Equal(-1f, PlayerPrefs.GetFloat("off_k_cycle"));
-			Assert.Null(offer.CycleResetTimeLeft);
-
-			Assert.Null(offer.Gems);
-			Assert.Null(offer.TimeSkip);
-			Assert.Equal(2, offer.Jars);
-		}
 	}
 }

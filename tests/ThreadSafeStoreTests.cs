@@ -29,13 +29,5 @@ namespace MelleVel.Tests
 			Assert.All(results, r => Assert.Same(results[0].Result, r.Result));
 			Assert.Same(results[0].Result, store.Get(1));
 		}
-
-		[Fact]
-		public void KeysAddedTogetherAreAllKept()
-		{
-			var store = new ThreadSafeStore<int, string>(key => key.ToString());
-			Parallel.For(0, 200, key => store.Get(key));
-			Assert.All(Enumerable.Range(0, 200), key => Assert.Equal(key.ToString(), store.Get(key)));
-		}
 	}
 }

@@ -10,7 +10,7 @@ namespace MelleVel.DataTypes
 	/// take two Currency values (an operator with a double operand would make "c * 2" ambiguous).
 	/// </summary>
 	[JsonConverter(typeof(CurrencyConverter))]
-	public class Currency : IComparable<Currency>
+	public class Currency
 	{
 		private static readonly string[] Suffixes = { "", "K", "M", "B", "T", "Qa", "Qi", "Sx", "Sp", "Oc", "No", "Dc" };
 
@@ -58,8 +58,6 @@ namespace MelleVel.DataTypes
 		#endregion
 
 		#region Comparisons
-
-		public int CompareTo(Currency other) { return other is null ? 1 : Value.CompareTo(other.Value); }
 
 		public static bool operator <(Currency a, Currency b) { return a.Value < b.Value; }
 		public static bool operator >(Currency a, Currency b) { return a.Value > b.Value; }

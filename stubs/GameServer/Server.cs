@@ -44,11 +44,6 @@ namespace GameServer
 			new Thread(Run) { IsBackground = true }.Start();
 		}
 
-		public void Stop()
-		{
-			Listener.Close();
-		}
-
 		private void Run()
 		{
 			while (Listener.IsListening)

@@ -40,11 +40,6 @@ namespace UnityEngine
 		/// <summary>Stand-in: settable, so a run can go offline.</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		public static void SetPersistentDataPath(string path)
-		{
-			persistentDataPath = path;
-		}
-
 		public static void OpenURL(string url)
 		{
 			Console.WriteLine("OpenURL " + url);

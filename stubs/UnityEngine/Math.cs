@@ -15,11 +15,6 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero
-		{
-			get { return new Vector2(0, 0); }
-		}
-
 		public static implicit operator Vector3(Vector2 v)
 		{
 			return new Vector3(v.x, v.y, 0);
@@ -51,11 +46,6 @@ namespace UnityEngine
 
 		public Vector3(float x, float y) : this(x, y, 0)
 		{
-		}
-
-		public static Vector3 zero
-		{
-			get { return new Vector3(0, 0, 0); }
 		}
 
 		public static Vector3 one
@@ -136,11 +126,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random random = new System.Random();
-
-		public static void InitState(int seed)
-		{
-			random = new System.Random(seed);
-		}
 
 		public static int Range(int minInclusive, int maxExclusive)
 		{

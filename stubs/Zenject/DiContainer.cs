@@ -11,7 +11,6 @@ namespace Zenject
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Parameter)]
 	public sealed class InjectAttribute : Attribute
 	{
-		public bool Optional { get; set; }
 	}
 
 	public class ZenjectException : Exception
@@ -74,18 +73,17 @@ namespace Zenject
 			{
 				foreach (var member in t.GetMembers(Members))
 				{
-					var inject = member.GetCustomAttribute<InjectAttribute>();
-					if (inject == null)
+					if (!member.IsDefined(typeof(InjectAttribute)))
 					{
 						continue;
 					}
-					if (member is FieldInfo field && TryResolve(field.FieldType, inject.Optional, out var value))
+					if (member is FieldInfo field)
 					{
-						field.SetValue(target, value);
+						field.SetValue(target, Resolve(field.FieldType));
 					}
-					else if (member is PropertyInfo property && TryResolve(property.PropertyType, inject.Optional, out value))
+					else if (member is PropertyInfo property)
 					{
-						property.SetValue(target, value);
+						property.SetValue(target, Resolve(property.PropertyType));
 					}
 				}
 				foreach (var method in t.GetMethods(Members).Where(m => m.IsDefined(typeof(InjectAttribute))))
@@ -93,19 +91,6 @@ namespace Zenject
 					Invoke(method, target);
 				}
 			}
-		}
-
-		bool TryResolve(Type type, bool optional, out object value)
-		{
-			if (bound.TryGetValue(type, out value))
-			{
-				return true;
-			}
-			if (!optional)
-			{
-				Resolve(type);
-			}
-			return false;
 		}
 
 		object[] Arguments(MethodBase method)

@@ -5,21 +5,11 @@ using UnityEngine.UI;
 namespace MelleVel.Settings.Options
 {
 	/// <summary>
-	/// An image whose sprite follows the game's skin; tells its listeners when the sprite was swapped.
+	/// An image whose sprite follows the game's skin; listeners hear of a swapped sprite (nothing in
+	/// this part of the game swaps one, so the event is never raised here).
 	/// </summary>
 	public class SkinnedGameSprite : MonoBehaviour
 	{
-		public Image Image;
-
 		public event Action<Image> OnImageChanged;
-
-		public void SetSprite(Sprite Sprite)
-		{
-			Image.sprite = Sprite;
-			if (OnImageChanged != null)
-			{
-				OnImageChanged(Image);
-			}
-		}
 	}
 }

@@ -22,6 +22,11 @@ namespace MelleVel.Scenes.Bootup.Loaders
 	/// </summary>
 	public class BackupUserDataLoader : BaseLoader
 	{
+		/// <summary>
+		/// Set when a recovery response carries at least one gift.
+		/// </summary>
+		public static AdminGift DataLossAdminGift;
+
 		protected PlayerStateManager PlayerStateManager;
 		protected ServerManager ServerManager;
 		protected AnalyticsManager AnalyticsManager;
@@ -89,6 +94,7 @@ namespace MelleVel.Scenes.Bootup.Loaders
 				// response; types not listed below are not logged.
 				Dictionary<string, object> ServerData = new Dictionary<string, object>();
 				ServerData.Add("ServerResponse", Response.ResponseContent);
+				DataLossAdminGift = Response.GiftFromAdmin;
 				PlayerStateManager.StateMeta.CacheGift = Response.GiftFromAdmin;
 				foreach (AdminGiftItem Gift in OfferSetting.Gifts)
 				{

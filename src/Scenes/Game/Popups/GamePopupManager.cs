@@ -27,8 +27,6 @@ namespace MelleVel.Scenes.Game.Popups
 
 		public BasePopup TopPopup { get { return Open.Count == 0 ? null : Open[Open.Count - 1].Popup; } }
 
-		public IEnumerable<BasePopup> WaitingPopups { get { return Waiting.Select(t => t.Popup); } }
-
 		/// <summary>
 		/// A popup already open or waiting is not asked twice.
 		/// </summary>

@@ -11,12 +11,6 @@ namespace MelleVel.Server.Endpoints.Player.Response
 		{
 			[JsonProperty("hash")]
 			public string Hash;
-
-			[JsonProperty("saveID")]
-			public long SaveID;
-
-			[JsonProperty("deviceName")]
-			public string DeviceName;
 		}
 	}
 }

@@ -1,19 +1,9 @@
-using Newtonsoft.Json;
-
 namespace MelleVel.Server.Endpoints.Player.Response
 {
+	/// <summary>
+	/// A leaderboard row; the game reads none of its fields, so none are declared.
+	/// </summary>
 	public class TournamentLeaderboardEntry
 	{
-		[JsonProperty("playerID")]
-		public string PlayerID;
-
-		[JsonProperty("facebookID")]
-		public string FacebookID;
-
-		[JsonProperty("score")]
-		public int Score;
-
-		[JsonProperty("rank")]
-		public int Rank;
 	}
 }

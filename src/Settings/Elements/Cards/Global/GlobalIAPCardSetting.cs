@@ -12,7 +12,6 @@ namespace MelleVel.Settings.Elements.Cards.Global
 		[JsonIgnore] public override CurrencyTypes	CurrencyType		{ get { return CurrencyTypes.IAP; } }
 
 		[JsonProperty("googleID")]		public string			GoogleID	{ get; set; }
-		[JsonProperty("appleID")] 		public string			AppleID		{ get; set; }
 		[JsonProperty("price")]			public double			IAPPrice	{ get; set; }
 
 		/// <summary>
