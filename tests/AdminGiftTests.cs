@@ -12,12 +12,12 @@ namespace MelleVel.Tests
 	{
 		static AdminGift Gift(string location)
 		{
-			return "{ \"title\": \"Sorry\", \"message\": \"For the trouble\", \"locationID\": \"LOC\", \"gifts\": [ { \"type\": \"Coin\", \"count\": \"5000\" }, { \"type\": \"Gem\", \"count\": \"2.5\" } ] }"
+			return "{ \"title\": \"Sorry\", \"message\": \"For the trouble\", \"locationID\": \"LOC\", \"gifts\": [ { \"type\": \"Coin\", \"count\": \"5000\" }, { \"type\": \"Gem\", \"count\": \"2.5\" }, { \"type\": \"Seed\", \"count\": \"1K\" }, { \"type\": \"Gem\", \"count\": \"25\" }, { \"type\": \"Jar\", \"count\": \"2\" }, { \"type\": \"Level\", \"count\": \"3\" } ] }"
 				.Replace("LOC", location).Deserialize<AdminGift>();
 		}
 
 		[Fact]
-		public void GiftForTheCurrentLocationIsShownAndClearedOneForAnotherWaits()
+		public void GiftForTheCurrentLocationIsShownClearedAndClaimedOnceOneForAnotherWaits()
 		{
 			GameStart.Run();
 			var meta = GameStart.Get<PlayerStateManager>().StateMeta;
@@ -39,7 +39,13 @@ namespace MelleVel.Tests
 			Assert.Null(meta.CacheGift);
 			Assert.Equal("Sorry", popup.TitleLabel.text);
 			Assert.Equal("For the trouble", popup.MessageLabel.text);
-			Assert.Equal("Coin 5K", popup.ItemsLabel.text);
+			Assert.Equal("Coin 5K\nSeed 1K\nGem 25\nJar 2\nLevel 3", popup.ItemsLabel.text);
+
+			var state = GameStart.Get<PlayerStateManager>().State;
+			popup.OnClaimClicked();
+			popup.OnClaimClicked();
+			Assert.False(popup.IsActiveInHierarchy);
+			Assert.Equal("5000 1000 25 2", state.Money.Value + " " + state.Cash.Value + " " + state.Gems.Value + " " + state.Jars);
 		}
 
 		[Theory]
