@@ -13,13 +13,18 @@ public class SpecialOfferButtonController : MonoBehaviour
     public TextMeshProUGUI countdownLabel;
 
     protected IDisposable OfferTimerSubscriber;
+    protected IDisposable OfferSubscriber;
     protected SpecialOffersManager SpecialOffersManager;
 
     public void OnEnable()
     {
-        // Construct must inject the manager before this runs. AddTo ends the subscription when
-        // this object is destroyed.
-        SpecialOffersManager.ActiveSpecialOffer.Subscribe(OnSpecialOfferChanged).AddTo(this);
+        // Construct must inject the manager before this runs. The first enable subscribes, and
+        // AddTo ends the subscription when this object is destroyed, so a hidden button still
+        // hears of a new offer.
+        if (OfferSubscriber == null)
+        {
+            OfferSubscriber = SpecialOffersManager.ActiveSpecialOffer.Subscribe(OnSpecialOfferChanged).AddTo(this);
+        }
     }
 
     protected void OnSpecialOfferChanged(SpecialOffer Offer)
@@ -36,6 +41,7 @@ public class SpecialOfferButtonController : MonoBehaviour
         }
         else if (Offer.OfferTimeLeft.Value > 0)
         {
+            gameObject.SetActiveOptimized(true);
             countdownLabel.enabled = true;
             OfferTimerSubscriber = Offer.OfferTimeLeft.SubscribeWithState(Offer, OnSpecialOfferTimeChanged).AddTo(this);
         }

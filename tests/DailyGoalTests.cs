@@ -112,6 +112,12 @@ namespace MelleVel.Tests
 		{
 			GameStart.Run(Save);
 			var slots = State.DailyGoalSlots;
+			// A pick whose type another slot holds is drawn again.
+			for (int i = 0; i < 30; i++)
+			{
+				Assert.DoesNotContain(slots[2].AssignRandomGoal().DailyGoalType, new[] { DailyGoalType.DroneTaps, DailyGoalType.OpenJars });
+				slots[2].Skip();
+			}
 			Assert.Null(slots[1].Claim());
 			Assert.False(slots[1].IsAssigned);
 			Assert.Equal(0, slots[1].TimePassed);

@@ -36,14 +36,26 @@ namespace MelleVel.Tests
 			// While the popup is up, the autosave waits.
 			Engine.Run(1.1f);
 			Assert.Equal(meta, File.ReadAllText(Path.Combine(dir, PlayerStateIOManager.MetaFileName)));
+			// A second Show before the tap takes the place of the first.
+			Popups.GoldBarRewardPopup.Show(5);
 			Popups.GoldBarRewardPopup.OnClick();
 			Popups.GoldBarRewardPopup.OnClick();
-			Engine.Tick(0.02f);
+			// The popup waits for the fly animation before it hides.
+			Engine.Run(1.4f);
+			Assert.True(Popups.GoldBarRewardPopup.IsActiveInHierarchy);
+			Engine.Run(0.2f);
 			Popups.GoldBarRewardPopup.OnClick();
 			Assert.Equal(5, players.State.GoldBars.Value.ToDouble());
 			Assert.False(Popups.GoldBarRewardPopup.IsActiveInHierarchy);
 			// The waiting save is written as the popup lets go, with the gold bars.
 			Assert.Contains("\"goldBars\": 5", File.ReadAllText(Path.Combine(dir, "PlayerState.json")));
+
+			// A popup disabled before its tap lets saving go on as well.
+			Popups.GoldBarRewardPopup.Show(2);
+			Popups.GoldBarRewardPopup.gameObject.SetActive(false);
+			players.State.GoldBars.Value = new DataTypes.Currency(9);
+			Engine.Run(1.1f);
+			Assert.Contains("\"goldBars\": 9", File.ReadAllText(Path.Combine(dir, "PlayerState.json")));
 		}
 
 		[Fact]

@@ -33,8 +33,19 @@ namespace MelleVel.Tests
 		public void NoOfferBeforeEnoughPlotsAndTheButtonHides()
 		{
 			GameStart.Run();
-			Assert.False(GameStart.Get<SpecialOffersManager>().ActiveSpecialOffer.HasValidValue);
-			Assert.False(GameStart.Find<SpecialOfferButtonController>().gameObject.activeSelf);
+			var offers = GameStart.Get<SpecialOffersManager>();
+			Assert.False(offers.ActiveSpecialOffer.HasValidValue);
+			var button = GameStart.Find<SpecialOfferButtonController>();
+			Assert.False(button.gameObject.activeSelf);
+
+			// An offer that comes later shows the hidden button again.
+			for (int i = 0; i < 3; i++)
+			{
+				GameStart.Get<PlayerStateManager>().State.Plots.Add(new PlotState { Unlocked = true, Business = "bakery" });
+			}
+			offers.Refresh();
+			Assert.True(button.gameObject.activeSelf);
+			Assert.Equal("1d 0h", button.countdownLabel.text);
 		}
 
 		[Fact]

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mellevel.Assets
+namespace MelleVel.Assets
 {
 	/// <summary>
 	/// Base of the components that carry a piece of art (the remote decoration items).

@@ -113,6 +113,7 @@ namespace MelleVel.Server
 		    }
 		    set
 		    {
+			    mPrefCacheProvider = value;
 			    PlayerPrefs.SetString(CacheKey, value.Content);
 			    PlayerStateMeta.SetCacheLastModified(CacheKey, value.LastModified);
 		    }
@@ -123,6 +124,8 @@ namespace MelleVel.Server
 	    /// </summary>
 	    public void ClearCache()
 	    {
+		    mFileCacheProvider = null;
+		    mPrefCacheProvider = null;
 		    PlayerPrefs.DeleteKey(CacheKey);
 		    PlayerStateMeta.RemoveCacheLastModified(CacheKey);
 		    CacheUtil.ClearCacheAt(CacheKey);

@@ -1,4 +1,4 @@
-using Mellevel.Assets;
+using MelleVel.Assets;
 using UnityEngine;
 
 namespace MelleVel.ItemDecoration.Elements

@@ -97,15 +97,16 @@ namespace MelleVel.State.Elements
         }
 
 		/// <summary>
-		/// Puts a goal from DailyGoalManager in this slot. A further pick is kept only when no
-		/// assigned slot, this one included, already holds its goal type. OnGoalStarted is raised
-		/// for whatever goal ends up here.
+		/// Puts a goal from DailyGoalManager in this slot. A pick is kept only when no other
+		/// assigned slot already holds its goal type; after 25 tries the first pick stays.
+		/// OnGoalStarted is raised for whatever goal ends up here.
 		/// </summary>
 		public DailyGoalState AssignRandomGoal()
 		{
 
 			DailyGoalSlotCollection assignedGoals = PlayerStateManager.State.DailyGoalSlots; 
-			DailyGoalState = DailyGoalState.CreateDefault(Index, DailyGoalManager.Instance.GetRandomDailyGoal());
+			DailyGoalState firstPick = DailyGoalState.CreateDefault(Index, DailyGoalManager.Instance.GetRandomDailyGoal());
+			DailyGoalState = null;
 
 			int tries = 0;
 			int maxTries = 25;
@@ -121,6 +122,10 @@ namespace MelleVel.State.Elements
 				}
 			} while (DailyGoalState == null && tries < maxTries);
 
+			if (DailyGoalState == null)
+			{
+				DailyGoalState = firstPick;
+			}
 			DailyGoalManager.OnGoalStarted(DailyGoalState);
 			return DailyGoalState;
 		}

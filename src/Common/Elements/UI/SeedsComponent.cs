@@ -26,8 +26,9 @@ namespace MelleVel.Common.Elements.UI
 
         public void OnEnable()
         {
-            // Each enable adds a new subscription tied to this object's lifetime, not to disable.
+            // Each enable subscribes until the next disable.
             PlayerStateManager.State.Cash
+                    .TakeUntilDisable(this)
                     .Subscribe(SeedsChanged)
                     .AddTo(this);
         }

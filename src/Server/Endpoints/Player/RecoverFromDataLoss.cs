@@ -38,7 +38,11 @@ namespace MelleVel.Server.Endpoints.Player
 			Data.Add("deviceID", AnalyticsManager.DeviceID);
 
 			string platform = string.Empty;
+#if UNITY_IOS
+			platform = "ios";
+#else
 			platform = "android";
+#endif
 			Data.Add("platform", platform);
 
 			// playerID is left out when empty; deviceID is always sent.

@@ -95,6 +95,7 @@ namespace MelleVel.Scenes.Game.Popups.DailyDouble
         {
             DidDouble = false;
             PlayerStateManager.ShowResumeLoader
+                .TakeUntilDisable(this)
                 .Subscribe(OnResumeLoaderStatusChanged)
                 .AddTo(this);
         }

@@ -77,9 +77,8 @@ namespace MelleVel.Scenes.Game.Popups.Gift
             OnSwitchToInbox();
             GiftReceivedPopupSettings.Container.SetActive(false);
 
-            // AddTo(this) disposes on destroy, not on disable, so each enable adds a subscription
-            // that lives until then.
-            PlayerStateManager.IsConnectedToInternetReactive.Subscribe(OnIsConnectedToInternetChanged).AddTo(this);
+            // Each enable subscribes until the next disable.
+            PlayerStateManager.IsConnectedToInternetReactive.TakeUntilDisable(this).Subscribe(OnIsConnectedToInternetChanged).AddTo(this);
         }
 
         protected void OnIsConnectedToInternetChanged(bool Status)

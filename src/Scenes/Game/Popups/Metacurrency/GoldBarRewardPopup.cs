@@ -68,13 +68,14 @@ namespace MelleVel.Scenes.Game.Popups.Metacurrency {
 		}
 
 		/// <summary>
-		/// Resets state so the next showing can be tapped again.
+		/// Resets state so the next showing can be tapped again, and lets saving go on.
 		/// </summary>
 		public override void OnDisable() {
 			base.OnDisable();
 			DOTween.Kill("GoldBarAnimator");
 			AnimationShown = false;
 			RewardQty = 0;
+			SaveLock.SafeDispose();
 			StopCoroutine(ManualHidePopup(3));
 		}
 
@@ -82,7 +83,9 @@ namespace MelleVel.Scenes.Game.Popups.Metacurrency {
 			if(OverrideTrigger == null)
 				OverrideTrigger = GenerateTrigger(ForceShow);
 
-			// The lock is released in ManualHidePopup, after the reward was added.
+			// The lock is released in ManualHidePopup, after the reward was added, or when the
+			// popup is disabled; a Show before that replaces it.
+			SaveLock.SafeDispose();
 			SaveLock = PlayerStateManager.PlayerStateSaveManager.Pause();
 
 			RewardQty = RewardValue;
@@ -118,7 +121,7 @@ namespace MelleVel.Scenes.Game.Popups.Metacurrency {
 		}
 
 		protected IEnumerator ManualHidePopup(float waitDelay) {
-			yield return new WaitForEndOfFrame();
+			yield return new WaitForSeconds(waitDelay);
 			ManualHide();
 			SaveLock.SafeDispose();
 		}

@@ -70,7 +70,7 @@ namespace MelleVel.Scenes.Game.Popups.Newsletter
             {
                 // Double.Parse throws if the configured value is not a number, for example a
                 // business key set on a currency reward type.
-                rewardValue = (Currency)Double.Parse(RewardValue);
+                rewardValue = (Currency)Double.Parse(RewardValue, System.Globalization.CultureInfo.InvariantCulture);
             }
 
             TextCaption.SetLocalText(rewardValue.ToString(true));

@@ -286,7 +286,7 @@ namespace MelleVel.Scenes.Game.Popups.NewsLetter
                     return (Currency)1L;
                 }
 
-                return (Currency)Double.Parse(RewardValue);
+                return (Currency)Double.Parse(RewardValue, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 
