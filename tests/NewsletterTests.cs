@@ -12,7 +12,7 @@ using Xunit;
 namespace MelleVel.Tests
 {
 	/// <summary>
-	/// J8: the stored subscriber is sent to the server, then the reward is claimed once; the menu
+	/// The stored subscriber is sent to the server, then the reward is claimed once; the menu
 	/// button opens the sign-up URL with the Base64 token.
 	/// </summary>
 	public class NewsletterTests : LoopbackGameTest

@@ -116,7 +116,7 @@ namespace MelleVel.Tests
 	}
 
 	/// <summary>
-	/// J15: each request sends its fields to its URL and hands back the parsed reply or the error.
+	/// Each request sends its fields to its URL and hands back the parsed reply or the error.
 	/// </summary>
 	public class ServerCallTests : IDisposable
 	{
@@ -260,7 +260,7 @@ namespace MelleVel.Tests
 	}
 
 	/// <summary>
-	/// J2: the bootup backs the save up, or recovers a lost one as the admin gift.
+	/// The bootup backs the save up, or recovers a lost one as the admin gift.
 	/// </summary>
 	public class BackupTests : LoopbackGameTest
 	{
