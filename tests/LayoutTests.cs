@@ -20,8 +20,7 @@ namespace MelleVel.Tests
 
 		RectTransform Child(string name, float height)
 		{
-			var go = new GameObject(name);
-			var rect = go.AddComponent<RectTransform>();
+			var rect = new GameObject(name).AddComponent<RectTransform>();
 			rect.sizeDelta = new Vector2(100, height);
 			rect.anchoredPosition = new Vector2(7, 7);
 			rect.SetParent(layout.transform);
