@@ -94,9 +94,7 @@ namespace MelleVel.Server.Serializable
         {
 	        get
 	        {
-		        string url = ProductionUrl;
-
-		        return url;
+		        return ProductionUrl;
 	        }
         }
 

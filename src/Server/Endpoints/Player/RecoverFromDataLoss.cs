@@ -28,8 +28,7 @@ namespace MelleVel.Server.Endpoints.Player
 			// buildID is left out when no build configuration is loaded.
 			if (Build.BuildConfigurationManager.BuildConfiguration != null)
 			{
-				string buildID = Build.BuildConfigurationManager.BuildConfiguration.BuildID.ToString();
-				Data.Add("buildID", buildID);
+				Data.Add("buildID", Build.BuildConfigurationManager.BuildConfiguration.BuildID.ToString());
 			}
 
 			Data.Add("sessionID", PlayerStateManager.StateMeta.SessionID);

@@ -24,8 +24,7 @@ namespace MelleVel.Server.Endpoints.Player
             
             if (BuildConfigurationManager.BuildConfiguration != null)
             {
-                string BuildID = BuildConfigurationManager.BuildConfiguration.BuildID.ToString();
-                Data.Add("buildID", BuildID);
+                Data.Add("buildID", BuildConfigurationManager.BuildConfiguration.BuildID.ToString());
             }
             
             Data.Add("sessionID", PlayerStateManager.StateMeta.SessionID);
