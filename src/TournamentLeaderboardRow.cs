@@ -58,8 +58,7 @@ public class TournamentLeaderboardRow : MonoBehaviour
 	/// </summary>
 	public void SetTextColor(Color c)
 	{
-		TextMeshProUGUI[] componentsInChildren = GetComponentsInChildren<TextMeshProUGUI>();
-		foreach (TextMeshProUGUI textMeshProUGUI in componentsInChildren)
+		foreach (TextMeshProUGUI textMeshProUGUI in GetComponentsInChildren<TextMeshProUGUI>())
 		{
 			textMeshProUGUI.color = c;
 		}

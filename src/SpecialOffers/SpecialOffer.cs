@@ -348,8 +348,7 @@ namespace MelleVel.SpecialOffers
             Currency calcDrop = MinimumCash;
 
 
-            Currency bonusStockpileValue = PlayerStateManager.State.CashStockpileFromBonus;
-            Currency calculatedFromPercent = bonusStockpileValue * new Currency(CashPctOfStockpile);
+            Currency calculatedFromPercent = PlayerStateManager.State.CashStockpileFromBonus * new Currency(CashPctOfStockpile);
 
             if (calculatedFromPercent > calcDrop)
                 calcDrop = calculatedFromPercent;
