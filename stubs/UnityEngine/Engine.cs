@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly stubs = typeof(Engine).Assembly;
 		static readonly Type[] engineBases = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(ScriptableObject) };
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -128,7 +128,7 @@ namespace UnityEngine
 			{
 				for (var t = type; t != null && found == null; t = t.BaseType)
 				{
-					found = t.GetMethods(Fields).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
+					found = t.GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
 				}
 				methods[(type, name)] = found;
 			}
@@ -211,7 +211,7 @@ namespace UnityEngine
 		{
 			for (var t = mb.GetType(); t.Assembly != stubs; t = t.BaseType)
 			{
-				foreach (var f in t.GetFields(Fields))
+				foreach (var f in t.GetFields(Members))
 				{
 					if (IsSerialized(f) && f.GetValue(mb) == null)
 					{
@@ -461,7 +461,7 @@ namespace UnityEngine
 		{
 			for (var t = from.GetType(); !engineBases.Contains(t) && t != typeof(object); t = t.BaseType)
 			{
-				foreach (var f in t.GetFields(Fields))
+				foreach (var f in t.GetFields(Members))
 				{
 					if (t.Assembly == stubs || IsSerialized(f))
 					{
