@@ -104,7 +104,7 @@ namespace MelleVel.State.Elements
 		public DailyGoalState AssignRandomGoal()
 		{
 
-			DailyGoalSlotCollection assignedGoals = PlayerStateManager.State.DailyGoalSlots; 
+			DailyGoalSlotCollection slots = PlayerStateManager.State.DailyGoalSlots; 
 			DailyGoalState firstPick = DailyGoalState.CreateDefault(Index, DailyGoalManager.Instance.GetRandomDailyGoal());
 			DailyGoalState = null;
 
@@ -114,7 +114,7 @@ namespace MelleVel.State.Elements
 			{
                 tries++;
 				DailyGoalSetting dailyGoalSetting = DailyGoalManager.Instance.GetRandomDailyGoal();
-				DailyGoalSlotState found = assignedGoals.Find((s) => (s.IsAssigned && s.DailyGoalState.DailyGoalType == dailyGoalSetting.DailyGoalType));
+				DailyGoalSlotState found = slots.Find((s) => (s.IsAssigned && s.DailyGoalState.DailyGoalType == dailyGoalSetting.DailyGoalType));
 				if (found == null) 
 				{
 					TimePassed = 0;
@@ -137,13 +137,12 @@ namespace MelleVel.State.Elements
 		/// </summary>
 		public static DailyGoalSlotState CreateDefault(int index)
 		{
-			DailyGoalSlotState state = new DailyGoalSlotState
+			return new DailyGoalSlotState
             {
                 Index = index,
                 DailyGoalState = null,
                 TimePassed = float.MaxValue,                
             };
-            return state;
 		}
 
 		#region Dependencies
