@@ -62,8 +62,7 @@ namespace MelleVel.State
                 if (string.IsNullOrEmpty(friend.ID) == false)
                 {
                     // Add friend if not already in collection
-                    int count = Friends.Where(x => x.ID == friend.ID).Count();
-                    if (count == 0)
+                    if (Friends.Where(x => x.ID == friend.ID).Count() == 0)
                     {
                         Friends.Add(friend);
                     }
