@@ -3,7 +3,7 @@ using MelleVel.DataTypes;
 namespace MelleVel.State
 {
 	/// <summary>
-	/// Rewards the newsletter gives. The flags its calls pass (all false) are not used in this build.
+	/// Rewards the newsletter gives. The flags its calls pass (all false) are not read.
 	/// </summary>
 	public partial class PlayerStateManager
 	{

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 namespace MelleVel.Settings.Options
 {
 	/// <summary>
-	/// An image whose sprite follows the game's skin; listeners hear of a swapped sprite (nothing in
-	/// this part of the game swaps one, so the event is never raised here).
+	/// An image whose sprite follows the game's skin; listeners hear of a swapped sprite (no code
+	/// swaps one, so the event is never raised).
 	/// </summary>
 	public class SkinnedGameSprite : MonoBehaviour
 	{
