@@ -290,7 +290,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 		/// </summary>
 		protected override void DOHide() {
 			var DelayBetweenParticles = 0.1f;
-			var DelayBetweenCoins = 0.05f;
+			var CoinDelay = 0.05f;
 
 			base.DOHide();
 
@@ -299,15 +299,15 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 
 				// Viewport (0.5, 1) is top center; one world unit higher starts the coins just
 				// above it.
-				var TargetPosition = Camera.main.ViewportToWorldPoint(new Vector3(.5f, 1f));
-				TargetPosition = new Vector3(TargetPosition.x, TargetPosition.y + 1f, TargetPosition.z);
+				var ScreenTopPosition = Camera.main.ViewportToWorldPoint(new Vector3(.5f, 1f));
+				ScreenTopPosition = new Vector3(ScreenTopPosition.x, ScreenTopPosition.y + 1f, ScreenTopPosition.z);
 
 				var Targets = PlayerStateManager.CurrentLocationState.Plots.Where(x => x.AutoProduce).Select(x => x.Index).Select(x => GameScene.Plots[x].transform.position).ToArray();
 				var ExtraX = .3f;
 				var ExtraY = .2f;
 
 				foreach(var Target in Targets) {
-					var StartPosition = new Vector2(Target.x, TargetPosition.y);
+					var StartPosition = new Vector2(Target.x, ScreenTopPosition.y);
 					// The landing point jitters by up to 0.3 in x and 0.2 in y around the plot.
 					var EndPosition = new Vector2(UnityEngine.Random.Range(Target.x - ExtraX, Target.x + ExtraX), UnityEngine.Random.Range(Target.y - ExtraY, Target.y + ExtraY));
 
@@ -315,7 +315,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 						StartPosition = StartPosition,
 						EndPosition = EndPosition,
 						Count = 1,
-						Delay = DelayBetweenCoins,
+						Delay = CoinDelay,
 						Easing = Ease.OutBack,
 						Speed = .2f,
 						ProcessCompiledAnimation = (AnimationSequence, Element) => {
@@ -323,7 +323,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 						},
 					});
 
-					DelayBetweenCoins += DelayBetweenParticles;
+					CoinDelay += DelayBetweenParticles;
 				}
 
 
