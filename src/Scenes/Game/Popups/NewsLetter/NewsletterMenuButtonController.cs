@@ -34,8 +34,8 @@ namespace MelleVel.Scenes.Game.Popups.Newsletter
         public void Refresh()
         {
             // True when the configured URL is empty, which hides the button.
-            var hasNewsletterUrlFilled = GameSettingsManager.Setting.Defaults.NewsletterUrl.IsNullOrEmpty();
-            if (hasNewsletterUrlFilled)
+            var isNewsletterUrlEmpty = GameSettingsManager.Setting.Defaults.NewsletterUrl.IsNullOrEmpty();
+            if (isNewsletterUrlEmpty)
             {
                 ContainerNewsletterButton.SetActiveOptimized(false);
                 return;
@@ -64,13 +64,13 @@ namespace MelleVel.Scenes.Game.Popups.Newsletter
             if (RewardType == MelleVel.Settings.Elements.RewardType.Business ||
                 RewardType == MelleVel.Settings.Elements.RewardType.ItemDecoration)
             {
-                rewardValue = (Currency)1L;
+                rewardValue = 1L;
             }
             else
             {
                 // Double.Parse throws if the configured value is not a number, for example a
                 // business key set on a currency reward type.
-                rewardValue = (Currency)Double.Parse(RewardValue, System.Globalization.CultureInfo.InvariantCulture);
+                rewardValue = Double.Parse(RewardValue, System.Globalization.CultureInfo.InvariantCulture);
             }
 
             TextCaption.SetLocalText(rewardValue.ToString(true));
