@@ -260,7 +260,7 @@ namespace MelleVel.Scenes.Game.Popups.DailyDouble
             // 50 frames, t going 0 to 0.98; the final value is set after the loop.
             for (int index = 0; index < 100; index += 2)
             {
-                float t = ((float)index / (float)100);
+                float t = index / 100f;
                 IncomeText.SetText((CurrentAmount + diff * t).Round().ToString(true));
                 yield return new WaitForEndOfFrame();
             }

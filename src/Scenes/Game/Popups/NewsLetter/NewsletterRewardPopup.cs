@@ -283,10 +283,10 @@ namespace MelleVel.Scenes.Game.Popups.NewsLetter
                 if (RewardType == RewardType.Business ||
                     RewardType == RewardType.ItemDecoration)
                 {
-                    return (Currency)1L;
+                    return 1L;
                 }
 
-                return (Currency)Double.Parse(RewardValue, System.Globalization.CultureInfo.InvariantCulture);
+                return Double.Parse(RewardValue, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 
