@@ -25,7 +25,7 @@ namespace MelleVel.Base
 		}
 
 		/// <summary>
-		/// Each issue adds its popups' priorities in its own file.
+		/// The popups' priorities, each kept in the part file of the feature its popup belongs to.
 		/// </summary>
 		public static partial class Priorities
 		{

@@ -14,7 +14,7 @@ namespace MelleVel.Scenes.Bootup
 		protected DateTime PausedAt;
 
 		/// <summary>
-		/// Issue 4's part of the scene: coin flights, the field's plots, the idle income, need-more-gems, daily
+		/// The idle income part of the scene: coin flights, the field's plots, the idle income, need-more-gems, daily
 		/// double and video error popups, the idle income HUD controller; then the time away since the last
 		/// save becomes the location's idle time.
 		/// </summary>
