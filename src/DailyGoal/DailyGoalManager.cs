@@ -136,28 +136,26 @@ namespace MelleVel.DailyGoal {
         /// Returns null when none qualify.
         /// </summary>
         public DailyGoalSetting GetRandomDailyGoal() {
-            PlayerState playerState = PlayerStateManager.State;
-            DailyGoalSettingCollection fullDailyGoals = GameSettingsManager.Setting.DailyGoals;
-            List<DailyGoalSetting> fullDailyGoalList = fullDailyGoals.FindAll(goal => {
+            List<DailyGoalSetting> eligibleGoals = GameSettingsManager.Setting.DailyGoals.FindAll(goal => {
                     BaseDailyGoalProcessor goalProcessor = GetProcessorForType(goal.DailyGoalType);
 
                     return goalProcessor != null && goalProcessor.IsPlayerEligible(goal);
                 }
             );
 
-            if ( fullDailyGoalList.Count == 0 ) {
+            if ( eligibleGoals.Count == 0 ) {
                 return null;
             }
 
-            if ( fullDailyGoalList.Count == 1 ) {
-                return fullDailyGoalList[0];
+            if ( eligibleGoals.Count == 1 ) {
+                return eligibleGoals[0];
             }
 
             // The integer overload excludes the upper bound. For example, Count 5 yields an index
             // from 0 to 4.
-            int randomIndex = UnityEngine.Random.Range(0, fullDailyGoalList.Count);
+            int randomIndex = UnityEngine.Random.Range(0, eligibleGoals.Count);
 
-            return fullDailyGoalList[randomIndex];
+            return eligibleGoals[randomIndex];
         }
 
 

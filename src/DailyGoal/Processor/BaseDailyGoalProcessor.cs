@@ -1,4 +1,3 @@
-using MelleVel.DataTypes;
 using MelleVel.Facebook;
 using MelleVel.Localization;
 using MelleVel.Settings;
@@ -25,7 +24,7 @@ namespace MelleVel.DailyGoal.Processor {
         public virtual bool IsPlayerEligible(DailyGoalSetting setting) {
             // The player qualifies once TotalCashBonus reaches MinProfitMultiplier, converted to
             // Currency.
-            return PlayerStateManager.State.TotalCashBonus >= (Currency)setting.MinProfitMultiplier;
+            return PlayerStateManager.State.TotalCashBonus >= setting.MinProfitMultiplier;
         }
 
         public virtual double CurrentValue => 0;

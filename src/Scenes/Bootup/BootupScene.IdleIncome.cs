@@ -35,8 +35,8 @@ namespace MelleVel.Scenes.Bootup
 			IdleIncomeButtonController IdleIncomeButton = AddHud<IdleIncomeButtonController>();
 			IdleIncomeButton.GameInterfaceComponent = AddGameplayVisibility(IdleIncomeButton);
 
-			PlayerStateManager State = Container.Resolve<PlayerStateManager>();
-			State.StartIdleTime(State.StateMeta.LastSaveTime, IdleIncomeReason.Bootup);
+			PlayerStateManager StateManager = Container.Resolve<PlayerStateManager>();
+			StateManager.StartIdleTime(StateManager.StateMeta.LastSaveTime, IdleIncomeReason.Bootup);
 		}
 
 		/// <summary>
@@ -50,17 +50,17 @@ namespace MelleVel.Scenes.Bootup
 				return;
 			}
 
-			PlayerStateManager State = Container.Resolve<PlayerStateManager>();
+			PlayerStateManager StateManager = Container.Resolve<PlayerStateManager>();
 			if (Paused)
 			{
 				Save();
-				PausedAt = State.StateMeta.LastSaveTime;
+				PausedAt = StateManager.StateMeta.LastSaveTime;
 			}
 			else
 			{
-				State.StartIdleTime(PausedAt, IdleIncomeReason.Resume);
+				StateManager.StartIdleTime(PausedAt, IdleIncomeReason.Resume);
 			}
-			State.ShowResumeLoader.Value = Paused;
+			StateManager.ShowResumeLoader.Value = Paused;
 		}
 	}
 }

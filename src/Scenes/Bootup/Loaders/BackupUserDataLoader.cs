@@ -89,14 +89,14 @@ namespace MelleVel.Scenes.Bootup.Loaders
 		{
 			if(Response.GiftFromAdmin != null && Response.GiftFromAdmin.Gifts != null && Response.GiftFromAdmin.Gifts.Length > 0)
 			{
-				AdminGift OfferSetting = Response.GiftFromAdmin;
+				AdminGift RecoveredGift = Response.GiftFromAdmin;
 				// Add throws on a repeated key, so each gift type can appear only once per
 				// response; types not listed below are not logged.
 				Dictionary<string, object> ServerData = new Dictionary<string, object>();
 				ServerData.Add("ServerResponse", Response.ResponseContent);
 				DataLossAdminGift = Response.GiftFromAdmin;
 				PlayerStateManager.StateMeta.CacheGift = Response.GiftFromAdmin;
-				foreach (AdminGiftItem Gift in OfferSetting.Gifts)
+				foreach (AdminGiftItem Gift in RecoveredGift.Gifts)
 				{
 					switch (Gift.Type)
 					{
