@@ -195,7 +195,7 @@ namespace MelleVel.Tests
 			Assert.Equal(20, both.GemSink.Price);
 
 			defaults.ReturnGemBonusPrice = 0;
-			Assert.False(Result(1000, defaults).HasGemSkin);
+			Assert.False(Result(1000, defaults).HasGemSink);
 			defaults.ReturnGemBonusPrice = 20;
 			defaults.ReturnAdBonusMultiplier = 1;
 			Assert.False(Result(1000, defaults).HasAdSink);

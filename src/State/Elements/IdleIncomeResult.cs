@@ -17,9 +17,9 @@ namespace MelleVel.State.Elements {
         public IdleIncomeDouble AdSink { get; private set; }
         public IdleIncomeDouble GemSink { get; private set; }
 
-        public bool HasSink => HasAdSink || HasGemSkin;
+        public bool HasSink => HasAdSink || HasGemSink;
         public bool HasAdSink => (AdSink != null);
-        public bool HasGemSkin => (GemSink != null);
+        public bool HasGemSink => (GemSink != null);
 
         public static IdleIncomeResult IsAvailable(double IdleTime, GrowLocationState LocationState, LocationGameSettings LocationSetting, PlayerStateManager PlayerStateManager) {
             DefaultSettings Defaults = LocationSetting.Defaults;

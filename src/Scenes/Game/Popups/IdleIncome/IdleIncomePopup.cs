@@ -119,7 +119,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 
 			// The gem text is only set when a gem offer exists; otherwise its container stays
 			// hidden.
-			if(IdleIncomeOptions.HasGemSkin) {
+			if(IdleIncomeOptions.HasGemSink) {
 				GemsIncomeText.SetLocalText(IdleIncomeOptions.GemSink.DoubledIncome.ToString(true));
 			}
 
@@ -133,7 +133,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 		protected void RefreshLayout() {
 			ContainerLoader.SetActiveOptimized(false);
 			ContainerContinue.SetActiveOptimized(false);
-			ContainerGemAvailable.SetActiveOptimized(IdleIncomeOptions.HasGemSkin);
+			ContainerGemAvailable.SetActiveOptimized(IdleIncomeOptions.HasGemSink);
 
 			StopCoroutine("RefreshLayoutAsync");
 			StartCoroutine("RefreshLayoutAsync");
@@ -145,7 +145,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 		/// does one last check without the native-ad filter, so at most about 11 seconds pass.
 		/// </summary>
 		protected IEnumerator RefreshLayoutAsync() {
-			if(!IdleIncomeOptions.HasGemSkin && !DidDouble) {
+			if(!IdleIncomeOptions.HasGemSink && !DidDouble) {
 				ContainerLoader.SetActiveOptimized(true);
 			}
 
@@ -182,7 +182,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 			var ReadyToShow = IsAdLoaded && IsAvailableToUser && !DidDouble;
 
 			ContainerAdAvailable.SetActiveOptimized(ReadyToShow);
-			if(!ReadyToShow && !IdleIncomeOptions.HasGemSkin) {
+			if(!ReadyToShow && !IdleIncomeOptions.HasGemSink) {
 				ContainerContinue.SetActiveOptimized(true);
 			}
 			ContainerLoader.SetActiveOptimized(false);
@@ -217,7 +217,7 @@ namespace MelleVel.Scenes.Game.Popups.IdleIncome {
 		/// need-more-gems popup reopens it when dismissed, or after the store menu when accepted.
 		/// </summary>
 		public void DoTripleClicked() {
-			if(!IdleIncomeOptions.HasGemSkin) {
+			if(!IdleIncomeOptions.HasGemSink) {
 				return;
 			}
 
