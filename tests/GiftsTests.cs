@@ -128,7 +128,7 @@ namespace MelleVel.Tests
 
 			row.LoadProfilePicture(facebook, "p1", "2001");
 			Assert.Equal(Color.white, row.ProfilePicture.color);
-			Assert.Equal("avatar 2001", row.ProfilePicture.sprite.name);
+			Assert.Equal("avatar 2001", row.ProfilePicture.sprite.texture.name);
 			Assert.Equal(new Vector2(0, 0), picture.anchoredPosition);
 			Assert.Equal(1.1f, row.ProfilePicture.transform.localScale.x);
 

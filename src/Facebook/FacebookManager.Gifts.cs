@@ -66,7 +66,8 @@ namespace MelleVel.Facebook
 		{
 			FB.API("/" + facebookId + "/picture", HttpMethod.GET, result =>
 			{
-				Sprite sprite = string.IsNullOrEmpty(result.Error) ? result.Picture : null;
+				Texture2D texture = string.IsNullOrEmpty(result.Error) ? result.Texture : null;
+				Sprite sprite = texture == null ? null : Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 				if (sprite == null)
 				{
 					failed?.Invoke();

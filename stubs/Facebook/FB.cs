@@ -30,8 +30,8 @@ namespace Facebook.Unity
 
 	public interface IGraphResult : IResult
 	{
-		/// <summary>Stand-in only: the picture of a "/{id}/picture" call, a blank sprite named "avatar {id}".</summary>
-		Sprite Picture { get; }
+		/// <summary>The picture of a "/{id}/picture" call: here a blank texture named "avatar {id}".</summary>
+		Texture2D Texture { get; }
 	}
 
 	public class AccessToken
@@ -56,7 +56,7 @@ namespace Facebook.Unity
 			public string RawResult { get; set; }
 			public string RequestID { get; set; }
 			public IEnumerable<string> To { get; set; }
-			public Sprite Picture { get; set; }
+			public Texture2D Texture { get; set; }
 		}
 
 		public static string FilePath
@@ -123,7 +123,7 @@ namespace Facebook.Unity
 				{
 					string id = path.Split('/')[0];
 					bool known = (string)file["me"]["id"] == id || List(file, "friends").Any(x => (string)x?["id"] == id);
-					result = known ? new Result { RawResult = "{}", Picture = new Sprite { name = "avatar " + id } } : new Result { Error = "no picture for " + id };
+					result = known ? new Result { RawResult = "{}", Texture = new Texture2D { name = "avatar " + id, width = 50, height = 50 } } : new Result { Error = "no picture for " + id };
 				}
 				else if (path == "me")
 				{

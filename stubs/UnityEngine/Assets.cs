@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's assets and scene helpers: Sprite, Material, AudioClip, TextAsset,
+// Stands in for UnityEngine's assets and scene helpers: Sprite, Texture2D, Material, AudioClip, TextAsset,
 // ScriptableObject, SpriteRenderer, Camera and Resources (Load<TextAsset> reads the Resources folder
 // copied beside the program).
 using System.IO;
@@ -7,6 +7,18 @@ namespace UnityEngine
 {
 	public class Sprite : Object
 	{
+		public Texture2D texture { get; private set; }
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+		{
+			return new Sprite { texture = texture };
+		}
+	}
+
+	public class Texture2D : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	public class Material : Object

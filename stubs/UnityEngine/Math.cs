@@ -1,9 +1,25 @@
-// Stands in for UnityEngine's value types and math helpers: Vector2, Vector3, Color, Mathf and Random
+// Stands in for UnityEngine's value types and math helpers: Vector2, Vector3, Rect, Color, Mathf and Random
 // (int Range excludes its upper bound, float Range includes it).
 using System;
 
 namespace UnityEngine
 {
+	public struct Rect
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+	}
+
 	public struct Vector2
 	{
 		public float x;
